@@ -170,7 +170,8 @@ namespace TorqueGraph
                 }
             }
 
-            // The leftover count is not moved down to the buffer start here.
+            // The leftover bytes are moved down to the buffer start.
+            Array.Copy(abBuf, i, abBuf, 0, iLen - i);
             return iLen - i;
         }
         /// <summary>

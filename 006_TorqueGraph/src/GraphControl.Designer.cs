@@ -51,6 +51,7 @@ namespace TorqueGraph
             this.TimeLbl.TabIndex = 2;
             this.TimeLbl.Text = "Time (s)";
             this.TimeLbl.TextAlign = ContentAlignment.MiddleCenter;
+            this.PortRecoveryTimer.Enabled = true;
             this.PortRecoveryTimer.Tick += new System.EventHandler(this.PortRecoveryTimer_Tick);
             // 
             // TrqAxisLbl

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using TorqueGraph;
+using Xunit;
+
+namespace JalreVel.Tests
+{
+  public class TorqueGraphTests
+  {
+    /// <summary>Delivers each queued chunk as one read: a read timeout ends it.</summary>
+    class ChunkedStream : MemoryTelreTecStream
+    {
+      readonly Queue<byte[]> _chunks = new Queue<byte[]>();
+      int _pos;
+      bool _ended;
+      public void Chunk(byte[] all, params int[] sizes) {
+        lock (_chunks) {
+          int at = 0;
+          foreach (int n in sizes) { var c = new byte[n]; Array.Copy(all, at, c, 0, n); _chunks.Enqueue(c); at += n; }
+        }
+      }
+      public override void Flush() { }
+      public override bool DataAvailable { get { lock (_chunks) return _chunks.Count > 0; } }
+      public override byte ReadByte() {
+        lock (_chunks) {
+          if (_ended || _chunks.Count == 0) { _ended = false; throw new TimeoutException(); }
+          byte[] c = _chunks.Peek();
+          byte b = c[_pos++];
+          if (_pos == c.Length) { _chunks.Dequeue(); _pos = 0; _ended = true; }
+          return b;
+        }
+      }
+    }
+
+    static void Msg(List<byte> to, short data, ushort type) {
+      byte[] m = { (byte)data, (byte)(data >> 8), (byte)type, (byte)(type >> 8), 0 };
+      m[4] = (byte)(m[0] ^ m[1] ^ m[2] ^ m[3]);
+      to.AddRange(m);
+    }
+
+    static void Until(Func<bool> done) {
+      var sw = Stopwatch.StartNew();
+      while (!done() && sw.ElapsedMilliseconds < 5000) Thread.Sleep(20);
+      Assert.True(done());
+    }
+
+    [Fact]
+    public void CommsHoldsRunsSplitAcrossReads() {
+      var run = new List<byte> { 0x55 };        // a stray byte before the first message
+      Msg(run, 3, 0xDCBA);                      // units NM
+      Msg(run, 0, 0xBABE);
+      foreach (short t in new short[] { 10, 20, -3, 35 }) Msg(run, t, 0xFEEC);
+      Msg(run, 34, 0xBEEF);
+      Msg(run, 33, 0xFEEC);
+      Msg(run, 35, 0xABCD);
+      var io = new ChunkedStream();
+      int graphs = 0;
+      var comms = new Comms(io);
+      comms.NewGraph += (s, e) => graphs++;
+      try {
+        io.Chunk(run.ToArray(), 3, 8, 1, 12, 7, 4, 11);
+        var torques = new List<short>();
+        short peak = 0, shutoff; int idx; string units;
+        Until(() => { comms.GetDetails(ref torques, out peak, out shutoff, out idx, out units); return peak != 0; });
+        comms.GetDetails(ref torques, out peak, out shutoff, out idx, out units);
+        Assert.Equal(new short[] { 10, 20, -3, 35, 33 }, torques);
+        Assert.Equal(35, peak);
+        Assert.Equal(34, shutoff);
+        Assert.Equal(4, idx);
+        Assert.Equal("NM", units);
+
+        // A second of silence ends the run; the next reading starts a new one.
+        Until(() => comms.OldTorques.Count > 0);
+        Assert.Equal(new short[] { 10, 20, -3, 35, 33 }, comms.OldTorques);
+        var next = new List<byte>();
+        Msg(next, 7, 0xFEEC);
+        io.Chunk(next.ToArray(), 2, 3);
+        Until(() => comms.Torques.Count > 0);
+        Assert.Equal(new short[] { 7 }, comms.Torques);
+        Assert.Equal(0, comms.Peak);
+        Assert.Equal(5, comms.OldTorques.Count);
+        Assert.Equal(2, graphs);
+      }
+      finally {
+        comms.StopComms();
+      }
+    }
+  }
+}
