@@ -15,7 +15,7 @@ namespace Telerik.Reporting.Processing
             var lines = report.Render();
             var next = 0;
             using (var document = new PrintDocument())
-            using (var font = new System.Drawing.Font(FontFamily.GenericMonospace, 7))
+            using (var font = new System.Drawing.Font(FontFamily.GenericMonospace, 6))
             {
                 document.DocumentName = report.Name;
                 document.PrinterSettings = printerSettings;

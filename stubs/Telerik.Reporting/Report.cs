@@ -138,7 +138,7 @@ namespace Telerik.Reporting
         public Unit Height { get; set; }
 
         /// <summary>
-        /// A line per row of items (by Location.Y), text boxes left to right; a sub-report adds its lines.
+        /// A line per row of items (by Location.Y), text boxes at their Location.X (4 points a character); a sub-report adds its lines.
         /// </summary>
         internal List<string> Render(Report report, DataRow row)
         {
@@ -147,9 +147,11 @@ namespace Telerik.Reporting
                 return lines;
             foreach (var line in Items.Where(i => i.Style.Visible).GroupBy(i => i.Location.Y.Points).OrderBy(g => g.Key))
             {
-                var boxes = line.OfType<TextBox>().OrderBy(b => b.Location.X.Points).Select(b => b.Text(report, row));
-                if (boxes.Any())
-                    lines.Add(string.Join("  ", boxes));
+                var text = "";
+                foreach (var box in line.OfType<TextBox>().OrderBy(b => b.Location.X.Points))
+                    text = (text.Length == 0 ? "" : text + " ").PadRight((int)(box.Location.X.Points / 4)) + box.Text(report, row);
+                if (line.OfType<TextBox>().Any())
+                    lines.Add(text);
                 foreach (var sub in line.OfType<SubReport>())
                     lines.AddRange(sub.Render(report, row));
             }
