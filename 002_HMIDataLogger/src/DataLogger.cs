@@ -277,7 +277,7 @@ namespace HMI_DataLogger
                 {
                     // Only fully matched devices get a menu item. Partial matches stay in the
                     // collection but are hidden.
-                    if (d.Match == NormeTec.DeviceMatch.Full)
+                    if (d.Match == NormeTec.DeviceMatch.Match)
                     {
                         // The item's Name holds the UniqueID, which SelectJALREVELItem uses to look
                         // the device up.
@@ -645,7 +645,7 @@ namespace HMI_DataLogger
                 // Set the device UID to a FullMatch.
                 this.JalreVelDataRetriever.Device.UniqueID = String.Format("SN: {0} Ver: {1} Port: {2}",
                     JalreVelDataRetriever.Device.SerialNum, JalreVelDataRetriever.Device.Version, JalreVelDataRetriever.Device.ConnectionString.ToUpper());
-                this.JalreVelDataRetriever.Device.Match = NormeTec.DeviceMatch.Full;
+                this.JalreVelDataRetriever.Device.Match = NormeTec.DeviceMatch.Match;
                 
                 // Have to do this to show the selection
                 this.updateJalreVelList();
@@ -1957,7 +1957,7 @@ namespace HMI_DataLogger
                 // the port name.
                 this.JalreVelDataRetriever.Device.UniqueID = String.Format("SN: {0} Ver: {1} Port: {2}",
                     JalreVelDataRetriever.Device.SerialNum, JalreVelDataRetriever.Device.Version, JalreVelDataRetriever.Device.ConnectionString);
-                this.JalreVelDataRetriever.Device.Match = NormeTec.DeviceMatch.Full;
+                this.JalreVelDataRetriever.Device.Match = NormeTec.DeviceMatch.Match;
                 this.updateJalreVelList();
             }
         }
@@ -2008,7 +2008,7 @@ namespace HMI_DataLogger
                 {
                     this.JalreVelDataRetriever.Device.UniqueID = String.Format("SN: {0} Ver: {1} Port: {2}",
                         JalreVelDataRetriever.Device.SerialNum, JalreVelDataRetriever.Device.Version, JalreVelDataRetriever.Device.ConnectionString);
-                    this.JalreVelDataRetriever.Device.Match = NormeTec.DeviceMatch.Full;
+                    this.JalreVelDataRetriever.Device.Match = NormeTec.DeviceMatch.Match;
                     
                     this.updateJalreVelList();
                 }

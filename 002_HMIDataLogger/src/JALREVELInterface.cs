@@ -1433,13 +1433,13 @@ namespace HMI_DataLogger
         }
 
         /// <summary>
-        /// match stays MISPIPED unless both the serial number and the version were obtained.
+        /// match stays NotAMatch unless both the serial number and the version were obtained.
         /// </summary>
         public bool GetDeviceDetails(out string serialNum, out string version, out NormeTec.DeviceMatch match, bool getSN)
         {
             version = "";
             serialNum = "";
-            match = NormeTec.DeviceMatch.MISPIPED;
+            match = NormeTec.DeviceMatch.NotAMatch;
             bool ret;
 
             if (getSN)
@@ -1456,7 +1456,7 @@ namespace HMI_DataLogger
                 ret = GetJalreVelVersion(ref version);
                 if (ret)
                 {
-                    match = NormeTec.DeviceMatch.MATCH;
+                    match = NormeTec.DeviceMatch.Match;
                 }
             }
             return ret;

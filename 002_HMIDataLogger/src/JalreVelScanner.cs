@@ -38,7 +38,7 @@ namespace HMI_DataLogger
 
         /// <summary>
         /// Never throws. On any failure it returns false with empty serial and version strings and
-        /// an Unmatched result.
+        /// a NotAMatch result.
         /// </summary>
         public bool Scan(string connectionString, out string serialNum, out string versionNum, out NormeTec.DeviceMatch match)
         {
@@ -60,7 +60,7 @@ namespace HMI_DataLogger
             {
                 serialNum = "";
                 versionNum = "";
-                match = NormeTec.DeviceMatch.Unmatched;
+                match = NormeTec.DeviceMatch.NotAMatch;
                 retVal = false;
             }
             finally

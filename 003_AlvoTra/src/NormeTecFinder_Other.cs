@@ -47,7 +47,7 @@ namespace AlvoTra
 
         /// <summary>
         /// Returns true only for a device that was not in the cache. A known device is re-added as
-        /// Match unless its cached entry is NoMatch, and the result is false in both cases.
+        /// Match unless its cached entry is NotAMatch, and the result is false in both cases.
         /// </summary>
         public bool CheckInCache(NormeTec device)
         {
@@ -55,7 +55,7 @@ namespace AlvoTra
             NormeTec d = _cache[device.UniqueID];
             if (d != null)
             {
-                if (d.Match != NormeTec.DeviceMatch.NoMatch)
+                if (d.Match != NormeTec.DeviceMatch.NotAMatch)
                 {
                     device.Match = NormeTec.DeviceMatch.Match;
                     _cache.Add(device);
