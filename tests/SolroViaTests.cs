@@ -44,6 +44,78 @@ namespace JalreVel.Tests
             Assert.Throws<ArgumentException>(() => MsgBox.Show("Question?", MessageBoxButtons.AbortRetryIgnore));
         }
 
+        class PressLabel : Label
+        {
+            public void Press(int x, int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+            public void Move(int x, int y) { OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, y, 0)); }
+            public void Release(int x, int y) { OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+        }
+
+        // A derived window whose text forwards its presses to the base, as MsgBox's does.
+        class TestOptionWindow : OptionWindow
+        {
+            public readonly PressLabel Text1 = new PressLabel();
+
+            public TestOptionWindow() : base("Options")
+            {
+                OptionPanel.Controls.Add(Text1);
+                Text1.MouseDown += new MouseEventHandler(MouseDownEvent);
+                Text1.MouseUp += new MouseEventHandler(MouseUpEvent);
+            }
+
+            public Button Button(bool ok) { return ok ? MyOKButton : MyCancelButton; }
+        }
+
+        static DialogResult ShowAndPress(TestOptionWindow window, bool ok)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => { timer.Stop(); window.Button(ok).PerformClick(); };
+            timer.Start();
+            try { return window.ShowDialog(); }
+            finally { timer.Dispose(); }
+        }
+
+        [Fact]
+        public void OptionWindowButtonsCloseWithTheirResultAndTextDragsTheWindow()
+        {
+            Assert.Equal(DialogResult.OK, ShowAndPress(new TestOptionWindow(), true));
+            Assert.Equal(DialogResult.Cancel, ShowAndPress(new TestOptionWindow(), false));
+
+            using (var window = new TestOptionWindow())
+            {
+                window.Location = new Point(100, 100);
+                window.Text1.Press(10, 10);
+                window.Text1.Move(25, 12);
+                Assert.Equal(new Point(115, 102), window.Location);
+                window.Text1.Release(25, 12);
+                window.Text1.Move(40, 40);
+                Assert.Equal(new Point(115, 102), window.Location);
+            }
+        }
+
+        // Like the program's main window, whose FormClosing handler calls Exit.
+        class TestMainScreen : MainScreen
+        {
+            public int Closings;
+
+            public TestMainScreen() : base("", "", true, true)
+            {
+                FormClosing += (s, e) => { Closings++; Exit(); };
+            }
+
+            public void PressExit() { ExitButton.PerformClick(); }
+        }
+
+        [Fact]
+        public void MainScreenExitButtonClosesOnce()
+        {
+            var window = new TestMainScreen();
+            window.Show();
+            window.PressExit();
+            Assert.True(window.IsDisposed);
+            Assert.Equal(1, window.Closings);
+        }
+
         class TestReport : ZalnomexReport
         {
             readonly int _pages;

@@ -11,10 +11,6 @@ namespace SolroVia
 	public class MainScreen : System.Windows.Forms.Form
 	{
 		#region Members
-		// Set while the window is closing, so Exit called from a FormClosing handler does not
-		// close it again.
-		private bool _closing;
-
 		protected System.Windows.Forms.Panel HeadingPanel;
 		protected System.Windows.Forms.Label TitleLabel;
 		protected System.Windows.Forms.Button CloseButton;
@@ -40,26 +36,14 @@ namespace SolroVia
 
 		#region Public Methods
 		/// <summary>
-		/// Closes the window, which ends the program when it is the main window.
+		/// Closes the window, which ends the program when it is the main window. Close does
+		/// nothing while the window is already closing, so a FormClosing handler may call this.
 		/// </summary>
 		public void Exit()
 		{
-			if( !_closing )
-			{
-				Close();
-			}
+			Close();
 		}
 		#endregion
-
-		protected override void OnFormClosing( FormClosingEventArgs e )
-		{
-			_closing = true;
-			base.OnFormClosing( e );
-			if( e.Cancel )
-			{
-				_closing = false;
-			}
-		}
 
 		#region Event Handlers
 		private void ExitButton_Click(object sender, System.EventArgs e)
@@ -122,6 +106,7 @@ namespace SolroVia
 			// CloseButton
 			// 
 			this.CloseButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			this.CloseButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 6F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.CloseButton.ForeColor = System.Drawing.Color.White;
 			this.CloseButton.Location = new System.Drawing.Point(1341, 3);
 			this.CloseButton.Name = "CloseButton";
@@ -133,6 +118,7 @@ namespace SolroVia
 			// MaximizeButton
 			// 
 			this.MaximizeButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			this.MaximizeButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 6F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.MaximizeButton.ForeColor = System.Drawing.Color.White;
 			this.MaximizeButton.Location = new System.Drawing.Point(1319, 3);
 			this.MaximizeButton.Name = "MaximizeButton";
@@ -144,6 +130,7 @@ namespace SolroVia
 			// MinimizeButton
 			// 
 			this.MinimizeButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+			this.MinimizeButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 6F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.MinimizeButton.ForeColor = System.Drawing.Color.White;
 			this.MinimizeButton.Location = new System.Drawing.Point(1297, 3);
 			this.MinimizeButton.Name = "MinimizeButton";
