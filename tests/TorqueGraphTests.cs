@@ -1,12 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
+using HMI_DataLogger;
+using LorbeTix;
 using TorqueGraph;
 using Xunit;
 
 namespace JalreVel.Tests
 {
+  [Collection("Windows")]
   public class TorqueGraphTests
   {
     /// <summary>Delivers each queued chunk as one read: a read timeout ends it.</summary>
@@ -42,8 +50,12 @@ namespace JalreVel.Tests
 
     static void Until(Func<bool> done) {
       var sw = Stopwatch.StartNew();
-      while (!done() && sw.ElapsedMilliseconds < 5000) Thread.Sleep(20);
+      while (!done() && sw.ElapsedMilliseconds < 8000) { Application.DoEvents(); Thread.Sleep(20); }
       Assert.True(done());
+    }
+
+    static T Field<T>(object o, string name) {
+      return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }
 
     [Fact]
@@ -85,6 +97,42 @@ namespace JalreVel.Tests
       }
       finally {
         comms.StopComms();
+      }
+    }
+
+    [Fact]
+    public void GraphWindowDrawsLiveTorqueAndRecoversTheLink() {
+      using (var dev = new StandIn()) {
+        File.WriteAllLines(dev.PathOf("Torque.txt"), new[] { "DCBA 1", "FEEC 40", "FEEC 90", "FEEC 130", "ABCD 130", "BEEF 125" });
+        var stream = new TcpIpStream();
+        stream.SetConnectionString(dev.ConnectionString);
+        var window = new TrqGraphWindow(stream);
+        var graph = (GraphControl)window.Controls[0];
+        var text = graph.Controls.OfType<RichTextBox>().Single();
+        try {
+          window.Show();
+          Until(() => text.Text.Contains("130"));
+          Assert.Equal(new[] { "40", "90", "130" }, text.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+          Assert.Equal("Torque (INLB)", graph.Controls.OfType<VerticalLabel>().Single().Text);
+          var image = (Bitmap)graph.Controls.OfType<PictureBox>().Single().Image;
+          Assert.Contains(Enumerable.Range(0, image.Width * image.Height),
+            i => image.GetPixel(i % image.Width, i / image.Width).ToArgb() == Color.BlueViolet.ToArgb());
+
+          // A link closed under the graph is reopened with a new Comms.
+          var comms = Field<Comms>(graph, "_comms");
+          stream.Close();
+          Until(() => Field<Comms>(graph, "_comms") != comms);
+          comms = Field<Comms>(graph, "_comms");
+          Until(() => comms.Torques.Count + comms.OldTorques.Count > 0);
+
+          window.Close();
+          Assert.False(((Thread)typeof(Comms).GetProperty("ThisThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(comms)).IsAlive);
+        }
+        finally {
+          // Ends a Comms thread left running by a failure, so the stand-in can stop.
+          window.Dispose();
+          stream.Close();
+        }
       }
     }
   }
