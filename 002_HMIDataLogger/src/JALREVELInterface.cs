@@ -1160,8 +1160,8 @@ namespace HMI_DataLogger
                 fs = File.Open(filePath, FileMode.Open);
                 br = new BinaryReader(fs);
 
-                // Only the part after the last backslash is sent to the device as its file name.
-                String filename = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+                // Only the part after the last backslash or slash is sent to the device as its file name.
+                String filename = filePath.Substring(filePath.LastIndexOfAny(new[] { '\\', '/' }) + 1);
                 // Names longer than 12 characters would run into the data area of the frame, so
                 // they are refused before anything is sent.
                 if (filename.Length > MAX_FILENAME_LEN)
@@ -1321,14 +1321,14 @@ namespace HMI_DataLogger
             Comms.SendCommand('V', "");
             if (GetReply('V', out dataRead, rxData, false))
             {
-                // The whole 100-byte buffer is decoded, but only the first 7 characters are
+                // The whole 100-byte buffer is decoded, but only the first 11 characters are
                 // examined.
                 string verReply = Encoding.ASCII.GetString(rxData);
 
                 if (verReply.StartsWith("JALREVEL ", StringComparison.OrdinalIgnoreCase)
                     && verReply.Length >= "JALREVEL XX".Length)
                 {
-                    string verString = verReply.Substring(5, 2);
+                    string verString = verReply.Substring("JALREVEL ".Length, 2);
 
                     int verInt;
                     if (Int32.TryParse(verString, out verInt))
@@ -1585,9 +1585,8 @@ namespace HMI_DataLogger
             {
                 try
                 {
-                    // The text holds one character per byte, and it is converted back to bytes
-                    // with the system default encoding.
-                    byte[] dataBytes = System.Text.Encoding.Default.GetBytes(file);
+                    // The text holds one character per byte, and Latin-1 turns each back into that byte.
+                    byte[] dataBytes = System.Text.Encoding.GetEncoding(28591).GetBytes(file);
                     string destinationOfFile = GetLocalFilePath(IndividualFile);
                     LastError = "Failed to write file to disk";
                     System.IO.File.WriteAllBytes(destinationOfFile, dataBytes);

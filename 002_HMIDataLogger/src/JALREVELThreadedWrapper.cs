@@ -502,10 +502,8 @@ namespace HMI_DataLogger
 
                 foreach (string log in Logs)
                 {
-                    // The body text is converted back to bytes with the system default code page.
-                    // The bytes written match the device data only if that encoding round-trips
-                    // it.
-                    var tempBytes = System.Text.Encoding.Default.GetBytes(log);
+                    // The body text holds one character per byte; Latin-1 turns each back into that byte.
+                    var tempBytes = System.Text.Encoding.GetEncoding(28591).GetBytes(log);
                     string fname = path + JALREVEL.FilesToTransfer[count];
                     if (IsInsideFolder(path, fname))
                         File.WriteAllBytes(fname, tempBytes);
@@ -534,7 +532,7 @@ namespace HMI_DataLogger
 
                 foreach (string log in Logs)
                 {
-                    var tempBytes = System.Text.Encoding.Default.GetBytes(log);
+                    var tempBytes = System.Text.Encoding.GetEncoding(28591).GetBytes(log);
                     string fname = path + JALREVEL.FilesToTransfer[count];
                     if (IsInsideFolder(path, fname))
                         File.WriteAllBytes(fname, tempBytes);
