@@ -140,7 +140,7 @@ namespace JalreVel.Tests
         }
 
         // Fields joined by spaces and padded to one of the record lengths BoltLog accepts.
-        static string Record(int length, params string[] fields)
+        internal static string Record(int length, params string[] fields)
         {
             string record = string.Join(" ", fields);
             Assert.True(record.Length <= length);
@@ -148,7 +148,7 @@ namespace JalreVel.Tests
         }
 
         // Stores a log text as the program does; DescriptionForm gets the description typed in it.
-        static bool Store(string text, string description)
+        internal static bool Store(string text, string description)
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>

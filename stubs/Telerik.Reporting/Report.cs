@@ -115,7 +115,7 @@ namespace Telerik.Reporting
     }
 
     /// <summary>
-    /// ConnectionString names an entry of the program's connectionStrings; SelectCommand runs on it.
+    /// ConnectionString names an entry of the program's connectionStrings (SQLite); SelectCommand runs on it.
     /// </summary>
     public class SqlDataSource
     {
@@ -126,7 +126,10 @@ namespace Telerik.Reporting
         internal DataTable Fill()
         {
             var table = new DataTable();
-            using (var connection = new SQLiteConnection(ConfigurationManager.ConnectionStrings[ConnectionString].ConnectionString))
+            // |DataDirectory| is joined as text, as the program's settings join it.
+            var connectionString = ConfigurationManager.ConnectionStrings[ConnectionString].ConnectionString
+                .Replace("|DataDirectory|", (string)AppDomain.CurrentDomain.GetData("DataDirectory"));
+            using (var connection = new SQLiteConnection(connectionString))
             using (var adapter = new SQLiteDataAdapter(SelectCommand, connection))
                 adapter.Fill(table);
             return table;
