@@ -214,6 +214,7 @@ namespace HMI_DataLogger
             // until the constructor returns to the message loop.
             RetrievalComplete = false;
 
+            _windowSetup = true;
         }
 
         /// <summary>
