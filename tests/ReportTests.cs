@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using HMI_DataLogger;
+using HMI_DataLogger.Database;
 using HMI_DataLogger.Database.JalreVelDataSetTableAdapters;
 using Xunit;
 
@@ -22,27 +26,46 @@ namespace JalreVel.Tests
             return (int)(long)new BoltLogCollectionTableAdapter().LogExists(serial, "Log001.log");
         }
 
+        // File > Export and File > Print on the log chosen in the main window, on the test database.
         [Fact]
-        public void ViewShowsALinePerBoltOfTheLogWithTheDescriptions()
+        public void ExportShowsALinePerBoltOfTheChosenLogAndPrintNeedsAPrinter()
         {
             string serial = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int id = StoreLogs(serial);
-
-            // As DataLogger.ProcessReport fills the report.
-            var dtBLC = new BoltLogCollectionTableAdapter().GetDataById(id);
-            var report = new LogReport();
-            report.DataSource = dtBLC;
-            report.ReportParameters["ToolDescription"].Value = new ToolTableTableAdapter().GetDataBySerial(serial)[0].Description;
-            report.ReportParameters["LogDescription"].Value = dtBLC[0].Description;
-            var rv = new Viewer();
-            rv.Show();
+            string logDescription = new BoltLogCollectionTableAdapter().GetDataById(id)[0].Description;
+            // DataLogger finds the database under LocalApplicationData, the test database's home.
+            string dataDir = (string)AppDomain.CurrentDomain.GetData("DataDirectory");
+            string oldHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataDir.Substring(0, dataDir.Length - HMI_DataLogger.Properties.Settings.Default.AppDataFolder.Length - 1));
+            var boxes = new List<string>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.OfType<SolroVia.MsgBox>().Where(f => f.Visible).ToList())
+                {
+                    boxes.Add(box.Controls.Find("MessageLabel", true)[0].Text);
+                    box.DialogResult = DialogResult.OK;
+                }
+            };
+            var main = new DataLogger();
             try
             {
-                rv.initialise(report, "Log001.log");
+                main.Show();
+                timer.Start();
+                Func<string, object> field = name => typeof(DataLogger).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                var tools = (ComboBox)field("toolTableComboBox");
+                tools.SelectedIndex = tools.Items.Cast<DataRowView>().ToList().FindIndex(r => (string)r["SerialNumber"] == serial);
+                var logs = (ComboBox)field("boltLogCollectionComboBox");
+                logs.SelectedIndex = logs.Items.Cast<DataRowView>().ToList().FindIndex(r => (int)r["BoltLogCollectionID"] == id);
+
+                ((ToolStripMenuItem)field("exportToolStripMenuItem")).PerformClick();
+                var rv = Application.OpenForms.OfType<Viewer>().Single();
                 Assert.Equal("Log001.log", rv.Text);
                 string[] lines = rv.Controls.OfType<Telerik.Reporting.ReportViewer>().Single().Lines;
+                rv.Close();
                 Assert.Contains(lines, l => l.Contains("Bench tool") && l.Contains(serial));
-                Assert.Contains(lines, l => l.Contains(dtBLC[0].Description) && l.Contains("Log001.log"));
+                Assert.Contains(lines, l => l.Contains(logDescription) && l.Contains("Log001.log"));
+                // Only this log's bolts (not Log002's), each with its values.
                 string[] bolts = lines.SkipWhile(l => !l.StartsWith("ID ")).Skip(1).ToArray();
                 Assert.Equal(2, bolts.Length);
                 string time = new DateTime(2024, 6, 15, 14, 30, 15).ToString("F");
@@ -52,8 +75,19 @@ namespace JalreVel.Tests
                 Assert.StartsWith("2 ", bolts[1]);
                 Assert.Contains("in-oz", bolts[1]);
                 Assert.Contains("Unknown", bolts[1]);
+
+                // No printer is installed here; then with no result rows loaded.
+                ((ToolStripMenuItem)field("printToolStripMenuItem")).PerformClick();
+                ((JalreVelDataSet)field("jalreVelDataSet")).Torque_Result.Clear();
+                ((ToolStripMenuItem)field("printToolStripMenuItem")).PerformClick();
+                Assert.Equal(new[] { "No printers defined.  Please install a printer and try again.", "Nothing to print.  Please select a log and try again." }, boxes);
             }
-            finally { rv.Close(); }
+            finally
+            {
+                timer.Dispose();
+                main.Close();
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldHome);
+            }
         }
     }
 }
