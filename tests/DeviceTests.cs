@@ -20,9 +20,9 @@ namespace JalreVel.Tests
     public readonly JalreVelDevice.Device Device;
     public string ConnectionString { get { return "127.0.0.1:" + Device.Port; } }
 
-    public StandIn(string serial = "SN4711", string version = "31") {
+    public StandIn(string serial = "SN4711", string version = "31", int port = 0) {
       Directory.CreateDirectory(Folder);
-      Device = new JalreVelDevice.Device(Folder, serial, version, 0);
+      Device = new JalreVelDevice.Device(Folder, serial, version, port);
       Device.Start();
     }
 

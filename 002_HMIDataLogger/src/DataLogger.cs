@@ -114,6 +114,7 @@ namespace HMI_DataLogger
 
             // Setup storage directories
             Properties.Settings.Default.AppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Properties.Settings.Default.AppDataFolder);
+            Directory.CreateDirectory(Properties.Settings.Default.AppDataPath);
             // TempPath is built under the system temp folder using the same folder name as the
             // application data path.
             Properties.Settings.Default.TempPath = Path.Combine(Path.GetTempPath(), Properties.Settings.Default.AppDataFolder);
@@ -1217,12 +1218,12 @@ namespace HMI_DataLogger
                             BatchCompleteLabel.Text = "Batch Incomplete";
                         }
                         this.BatchCompleteLabel.Visible = true;
-                        this.LogDataView.Columns["BoltNum"].Visible = true;
+                        this.LogDataView.Columns["boltNum"].Visible = true;
                     }
                     else
                     {
                         this.BatchCompleteLabel.Visible = false;
-                        this.LogDataView.Columns["BoltNum"].Visible = false;
+                        this.LogDataView.Columns["boltNum"].Visible = false;
                     }
                     // The DataSource is reattached here because the no-selection branch below
                     // detaches it to blank the grid.
