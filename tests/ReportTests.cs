@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using HMI_DataLogger;
 using HMI_DataLogger.Database;
 using HMI_DataLogger.Database.JalreVelDataSetTableAdapters;
+using Telerik.Reporting.Processing;
 using Xunit;
 
 namespace JalreVel.Tests
@@ -28,7 +33,7 @@ namespace JalreVel.Tests
 
         // File > Export and File > Print on the log chosen in the main window, on the test database.
         [Fact]
-        public void ExportShowsALinePerBoltOfTheChosenLogAndPrintNeedsAPrinter()
+        public void ExportShowsALinePerBoltOfTheChosenLogAndPrintPrintsIt()
         {
             string serial = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int id = StoreLogs(serial);
@@ -76,11 +81,15 @@ namespace JalreVel.Tests
                 Assert.Contains("in-oz", bolts[1]);
                 Assert.Contains("Unknown", bolts[1]);
 
-                // No printer is installed here; then with no result rows loaded.
+                // To the default printer (a CUPS queue: see the README); then with no result rows loaded.
+                // "No printers defined" is not reached here: Mono keeps the default printer it first found
+                // for the whole process, so a test cannot take it away again.
                 ((ToolStripMenuItem)field("printToolStripMenuItem")).PerformClick();
                 ((JalreVelDataSet)field("jalreVelDataSet")).Torque_Result.Clear();
                 ((ToolStripMenuItem)field("printToolStripMenuItem")).PerformClick();
-                Assert.Equal(new[] { "No printers defined.  Please install a printer and try again.", "Nothing to print.  Please select a log and try again." }, boxes);
+                string printer = new PrinterSettings().PrinterName;
+                Assert.NotEqual("", printer);
+                Assert.Equal(new[] { "Log printed to " + printer, "Nothing to print.  Please select a log and try again." }, boxes);
             }
             finally
             {
@@ -88,6 +97,65 @@ namespace JalreVel.Tests
                 main.Close();
                 Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldHome);
             }
+        }
+
+        // Draws each page to a bitmap instead of a printer.
+        class BitmapPrintController : PrintController
+        {
+            public List<Bitmap> Pages = new List<Bitmap>();
+            public List<Rectangle> Margins = new List<Rectangle>();
+
+            public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                Pages.Add(new Bitmap(e.PageBounds.Width, e.PageBounds.Height));
+                Margins.Add(e.MarginBounds);
+                return Graphics.FromImage(Pages[Pages.Count - 1]);
+            }
+
+            public override void OnEndPage(PrintDocument document, PrintPageEventArgs e)
+            {
+                e.Graphics.Dispose();
+            }
+        }
+
+        static byte[] Png(Bitmap page)
+        {
+            var png = new MemoryStream();
+            page.Save(png, ImageFormat.Png);
+            return png.ToArray();
+        }
+
+        // The report the program prints, built as File > Print builds it, goes to the given PrintController
+        // as the viewer's lines, one under another from the top margin.
+        [Fact]
+        public void PrintSendsTheViewersLinesThroughTheGivenPrintController()
+        {
+            int id = StoreLogs("P" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            var report = new LogReport();
+            report.DataSource = new BoltLogCollectionTableAdapter().GetDataById(id);
+            report.ReportParameters["ToolDescription"].Value = "Bench tool";
+            report.ReportParameters["LogDescription"].Value = "First log";
+            string[] lines;
+            using (var rv = new Viewer())
+            {
+                rv.initialise(report, "Log001.log");
+                lines = rv.Controls.OfType<Telerik.Reporting.ReportViewer>().Single().Lines;
+            }
+            Assert.Contains(lines, l => l.StartsWith("2 "));
+
+            var printer = new BitmapPrintController();
+            new ReportProcessor { PrintController = printer }.PrintReport(report, new PrinterSettings());
+            int next = 0;
+            using (var font = new Font(FontFamily.GenericMonospace, 6))
+                for (int i = 0; i < printer.Pages.Count; i++)
+                    using (var page = new Bitmap(printer.Pages[i].Width, printer.Pages[i].Height))
+                    {
+                        using (var g = Graphics.FromImage(page))
+                            for (float y = printer.Margins[i].Top; next < lines.Length && y + font.GetHeight(g) <= printer.Margins[i].Bottom; y += font.GetHeight(g))
+                                g.DrawString(lines[next++], font, Brushes.Black, printer.Margins[i].Left, y);
+                        Assert.True(Png(page).SequenceEqual(Png(printer.Pages[i])), "page " + (i + 1));
+                    }
+            Assert.Equal(lines.Length, next);
         }
     }
 }
