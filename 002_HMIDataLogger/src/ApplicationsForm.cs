@@ -54,7 +54,7 @@ namespace HMI_DataLogger
            _bgUpdater.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_bgUpdater_RunWorkerCompleted);
            _bgUpdater.DoWork += new DoWorkEventHandler(_bgUpdater_DoWork);
 
-           MyOKButton.DialogResult = DialogResult.None;
+           MyOKButton.DialogResult = DialogResult.OK;
            MyOKButton.Visible = false;
            MyOKButton.Location = new Point(Width - 179, Height - 95);
            MyOKButton.Visible = true;

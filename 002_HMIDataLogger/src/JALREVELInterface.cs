@@ -1160,8 +1160,8 @@ namespace HMI_DataLogger
                 fs = File.Open(filePath, FileMode.Open);
                 br = new BinaryReader(fs);
 
-                // Only the part after the last backslash is sent to the device as its file name.
-                String filename = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+                // Only the part after the last path separator is sent to the device as its file name.
+                String filename = filePath.Substring(filePath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 // Names longer than 12 characters would run into the data area of the frame, so
                 // they are refused before anything is sent.
                 if (filename.Length > MAX_FILENAME_LEN)
