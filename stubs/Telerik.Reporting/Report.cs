@@ -115,7 +115,7 @@ namespace Telerik.Reporting
     }
 
     /// <summary>
-    /// ConnectionString names an entry of the program's connectionStrings; SelectCommand runs on it.
+    /// ConnectionString names an entry of the program's connectionStrings (SQLite); SelectCommand runs on it.
     /// </summary>
     public class SqlDataSource
     {
@@ -126,7 +126,10 @@ namespace Telerik.Reporting
         internal DataTable Fill()
         {
             var table = new DataTable();
-            using (var connection = new SQLiteConnection(ConfigurationManager.ConnectionStrings[ConnectionString].ConnectionString))
+            // |DataDirectory| is joined as text, as the program's settings join it.
+            var connectionString = ConfigurationManager.ConnectionStrings[ConnectionString].ConnectionString
+                .Replace("|DataDirectory|", (string)AppDomain.CurrentDomain.GetData("DataDirectory"));
+            using (var connection = new SQLiteConnection(connectionString))
             using (var adapter = new SQLiteDataAdapter(SelectCommand, connection))
                 adapter.Fill(table);
             return table;
@@ -138,7 +141,7 @@ namespace Telerik.Reporting
         public Unit Height { get; set; }
 
         /// <summary>
-        /// A line per row of items (by Location.Y), text boxes left to right; a sub-report adds its lines.
+        /// A line per row of items (by Location.Y), text boxes at their Location.X (4 points a character); a sub-report adds its lines.
         /// </summary>
         internal List<string> Render(Report report, DataRow row)
         {
@@ -147,9 +150,11 @@ namespace Telerik.Reporting
                 return lines;
             foreach (var line in Items.Where(i => i.Style.Visible).GroupBy(i => i.Location.Y.Points).OrderBy(g => g.Key))
             {
-                var boxes = line.OfType<TextBox>().OrderBy(b => b.Location.X.Points).Select(b => b.Text(report, row));
-                if (boxes.Any())
-                    lines.Add(string.Join("  ", boxes));
+                var text = "";
+                foreach (var box in line.OfType<TextBox>().OrderBy(b => b.Location.X.Points))
+                    text = (text.Length == 0 ? "" : text + " ").PadRight((int)(box.Location.X.Points / 4)) + box.Text(report, row);
+                if (line.OfType<TextBox>().Any())
+                    lines.Add(text);
                 foreach (var sub in line.OfType<SubReport>())
                     lines.AddRange(sub.Render(report, row));
             }
