@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AlvoTra;
@@ -26,7 +27,7 @@ namespace JalreVel.Tests
             public readonly string Dir = Path.Combine(Path.GetTempPath(), "jv-apps-" + Guid.NewGuid().ToString("N"));
             public readonly List<string> Messages = new List<string>();
             public readonly Queue<string> Answers = new Queue<string>();
-            public readonly ApplicationsForm Form;
+            public ApplicationsForm Form;
             readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 50 };
             readonly SynchronizationContext _context = SynchronizationContext.Current;
             Form _answered;
@@ -39,10 +40,6 @@ namespace JalreVel.Tests
                 Settings.Default.AppDataPath = Path.Combine(Dir, "Data");
                 Settings.Default.TempPath = Path.Combine(Dir, "Temp");
                 SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                var streams = new TelreTecStreamCollection { new SerialStream(), new TcpIpStream() };
-                var main = new JALREVELThreadedWrapper(streams);
-                main.Device = new NormeTec { ConnectionString = Tool.ConnectionString };
-                Form = new ApplicationsForm(main, streams, Dir);
                 _timer.Tick += Answer;
                 _timer.Start();
             }
@@ -58,7 +55,7 @@ namespace JalreVel.Tests
                     if (f is MsgBox && f != _answered)
                     {
                         _answered = f;
-                        Messages.Add(All(f).First(c => c.Name == "MessageLabel").Text);
+                        Messages.Add(f.Controls.Find("MessageLabel", true)[0].Text);
                         string press = Answers.Count > 0 ? Answers.Dequeue() : "OK";
                         ((Button)All(f).First(c => c is Button && c.Visible && c.Text == press)).PerformClick();
                         return;
@@ -87,6 +84,10 @@ namespace JalreVel.Tests
 
             public void Show()
             {
+                var streams = new TelreTecStreamCollection { new SerialStream(), new TcpIpStream() };
+                var main = new JALREVELThreadedWrapper(streams);
+                main.Device = new NormeTec { ConnectionString = Tool.ConnectionString };
+                Form = new ApplicationsForm(main, streams, Dir);
                 Form.Show();
                 Until(() => Apps()[0] != "Loading...");
             }
@@ -115,7 +116,8 @@ namespace JalreVel.Tests
             public void Dispose()
             {
                 _timer.Dispose();
-                Form.Dispose();
+                if (Form != null)
+                    Form.Dispose();
                 SynchronizationContext.SetSynchronizationContext(_context);
                 Tool.Dispose();
                 Directory.Delete(Dir, true);
@@ -201,17 +203,49 @@ namespace JalreVel.Tests
             }
         }
 
+        // Options > Edit Applications: a saved folder that is gone gives the desktop, and OK hands the window's
+        // folder back to the main window's settings.
         [Fact]
-        public void DestinationFolderIsReturnedOnOK()
+        public void EditApplicationsReturnsTheFolderToTheMainWindow()
         {
+            TestDatabase.Use();
+            string dataDir = (string)AppDomain.CurrentDomain.GetData("DataDirectory");
+            string oldHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataDir.Substring(0, dataDir.Length - Settings.Default.AppDataFolder.Length - 1));
             using (var w = new AppsWindow("Presets.4fn", ""))
             {
-                var ok = new System.Windows.Forms.Timer { Interval = 300 };
-                ok.Tick += (s, e) => { ok.Stop(); w.Get<Button>("MyOKButton").PerformClick(); };
-                ok.Start();
-                Assert.Equal(DialogResult.OK, w.Form.ShowDialog());
-                Assert.Equal(w.Dir, w.Form.DestinationFolder);
-                ok.Dispose();
+                // Presses OK once the tool's applications are shown; a window still open after that is closed.
+                bool pressed = false;
+                var ok = new System.Windows.Forms.Timer { Interval = 50 };
+                ok.Tick += (s, e) =>
+                {
+                    foreach (var apps in Application.OpenForms.OfType<ApplicationsForm>().ToList())
+                        if (pressed)
+                            apps.Close();
+                        else if (((ListBox)apps.Controls.Find("LoadedAppsLB", true)[0]).Items[0].ToString() != "Loading...")
+                        {
+                            pressed = true;
+                            ((Button)apps.Controls.Find("MyOKButton", true)[0]).PerformClick();
+                        }
+                };
+                var main = new DataLogger();
+                try
+                {
+                    main.Show();
+                    Func<string, object> field = name => typeof(DataLogger).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                    ((JALREVELThreadedWrapper)field("JalreVelDataRetriever")).Device = new NormeTec { ConnectionString = w.Tool.ConnectionString };
+                    Settings.Default.FilePath = Path.Combine(w.Dir, "gone");
+                    ok.Start();
+                    ((ToolStripMenuItem)field("editApplicationsToolStripMenuItem")).PerformClick();
+                    Assert.Equal(new[] { "Please ensure that the JALREVEL\r\nis in PC Mode" }, w.Messages);
+                    Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), Settings.Default.FilePath);
+                }
+                finally
+                {
+                    ok.Dispose();
+                    main.Close();
+                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", oldHome);
+                }
             }
         }
     }

@@ -72,6 +72,8 @@ namespace JalreVel.Tests
         }
         catch (InvalidOperationException) { }
       }, null, 100, 100)) {
+        // CompletedEvent comes just before the last run's thread ends, and a start while it runs is ignored.
+        while (wrapper.IsRunning) Thread.Sleep(1);
         start();
         Assert.True(done.WaitOne(60000));
       }
