@@ -218,6 +218,36 @@ namespace JalreVel.Tests
             finally { silent.Stop(); }
         }
 
+        // The item is hidden in the menu (as the designer has it); its click opens the graph on the selected tool.
+        [Fact]
+        public void TorqueGraphsShowsTheSelectedToolsTorqueAndKeepsTheWindowSize()
+        {
+            using (var dev = new StandIn())
+            using (var w = new Window(dev.ConnectionString))
+            using (var check = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                File.WriteAllLines(dev.PathOf("Torque.txt"), new[] { "DCBA 3", "FEEC 40", "FEEC 120", "ABCD 120", "BEEF 118" });
+                string seen = null;
+                var watch = Stopwatch.StartNew();
+                check.Tick += (s, e) =>
+                {
+                    var graph = Application.OpenForms.OfType<TrqGraphWindow>().SingleOrDefault();
+                    if (graph == null) return;
+                    seen = graph.Controls[0].Controls.OfType<RichTextBox>().Single().Text;
+                    if (seen.Contains("120") || watch.Elapsed.TotalSeconds > 60)
+                    {
+                        graph.Size = new Size(640, 480);
+                        graph.Close();
+                    }
+                };
+                check.Start();
+                w.Click("torqueGraphsToolStripMenuItem");
+                Assert.Equal(new[] { "40", "120" }, seen.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                Assert.Equal(480, Settings.Default.GraphHeight);
+                Assert.Equal(640, Settings.Default.GraphWidth);
+            }
+        }
+
         [Fact]
         public void ClosingSavesTheSettingsAndTheNextStartRestoresThem()
         {
