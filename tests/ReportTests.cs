@@ -126,7 +126,7 @@ namespace JalreVel.Tests
         }
 
         // The report the program prints, built as File > Print builds it, goes to the given PrintController
-        // as the viewer's lines, one under another from the top margin.
+        // as the viewer's lines, one under another from the top margin: a multi-line description too.
         [Fact]
         public void PrintSendsTheViewersLinesThroughTheGivenPrintController()
         {
@@ -134,7 +134,7 @@ namespace JalreVel.Tests
             var report = new LogReport();
             report.DataSource = new BoltLogCollectionTableAdapter().GetDataById(id);
             report.ReportParameters["ToolDescription"].Value = "Bench tool";
-            report.ReportParameters["LogDescription"].Value = "First log";
+            report.ReportParameters["LogDescription"].Value = "App 7\r\nPreset 2";
             string[] lines;
             using (var rv = new Viewer())
             {
@@ -142,6 +142,7 @@ namespace JalreVel.Tests
                 lines = rv.Controls.OfType<Telerik.Reporting.ReportViewer>().Single().Lines;
             }
             Assert.Contains(lines, l => l.StartsWith("2 "));
+            Assert.Contains(lines, l => l.StartsWith("Preset 2"));
 
             var printer = new BitmapPrintController();
             new ReportProcessor { PrintController = printer }.PrintReport(report, new PrinterSettings());

@@ -1,7 +1,9 @@
 // Stand-in for Telerik Reporting (a commercial report engine), Telerik.Reporting.Processing: prints a
-// report's rendered lines through a PrintDocument.
+// report's rendered lines through a PrintDocument, each line of a multi-line value on a line of its own, as
+// the viewer shows them.
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using Telerik.Reporting.Drawing;
 
 namespace Telerik.Reporting.Processing
@@ -12,7 +14,7 @@ namespace Telerik.Reporting.Processing
 
         public void PrintReport(Report report, PrinterSettings printerSettings)
         {
-            var lines = report.Render();
+            var lines = report.Render().SelectMany(l => l.Split(new[] { "\r\n", "\r", "\n" }, System.StringSplitOptions.None)).ToList();
             var next = 0;
             using (var document = new PrintDocument())
             using (var font = new System.Drawing.Font(FontFamily.GenericMonospace, 6))
