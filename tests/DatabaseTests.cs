@@ -128,7 +128,7 @@ namespace JalreVel.Tests
             {
                 var setup = new DBSetup.DBSetup { Context = new InstallContext() };
                 setup.Context.Parameters["TargetDir"] = TestDatabase.NewFolder() + "/";
-                setup.Install(new Hashtable());
+                Assert.Throws<InstallException>(() => setup.Install(new Hashtable()));
             }
             finally
             {

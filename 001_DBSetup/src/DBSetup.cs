@@ -381,7 +381,8 @@ namespace DBSetup
 	            }
 	            catch
 	            {
-
+	                // A shipped file that cannot be copied fails the install.
+	                throw;
 	            }
             }
         }
@@ -466,10 +467,12 @@ namespace DBSetup
                 if (_swLogOutput != null) _swLogOutput.Close();
                 // Every path that does not reach ok = true rolls back: a create failure, an update
                 // failure or an exception. After an update failure the user sees two messages.
+                // The host is told of the failure too, so it does not take the install as done.
                 if (!ok)
                 {
                     MessageBox.Show("Error in setup, install may not be complete");
                     base.Rollback(stateSaver);
+                    throw new InstallException("Error in setup, install may not be complete");
                 }
             }
         }

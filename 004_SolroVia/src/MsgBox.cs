@@ -200,18 +200,20 @@ namespace SolroVia
 		#region Public Methods
 		public static System.Windows.Forms.DialogResult Show( System.Windows.Forms.IWin32Window owner, string message, MessageBoxButtons buttons )
 		{
-			MsgBox prompt = new MsgBox();
-			prompt.MessageLabel.Text = message;
-			prompt.SetupButtons( buttons );
+			using( MsgBox prompt = new MsgBox() )
+			{
+				prompt.MessageLabel.Text = message;
+				prompt.SetupButtons( buttons );
 
-			// Without an owner the dialog is shown with no parent window.
-			if( owner != null )
-			{
-				return prompt.ShowDialog( owner );
-			}
-			else
-			{
-				return prompt.ShowDialog();
+				// Without an owner the dialog is shown with no parent window.
+				if( owner != null )
+				{
+					return prompt.ShowDialog( owner );
+				}
+				else
+				{
+					return prompt.ShowDialog();
+				}
 			}
 		}
 		public static System.Windows.Forms.DialogResult Show( string message, MessageBoxButtons buttons )

@@ -229,15 +229,15 @@ namespace SolroVia
             }
             else
             {
-                // Print report header
-                remainingPageBounds = PrintHeader(printerArgs, printerArgs.MarginBounds);   
+                // Print report header, unless the heading is off or kept to the first page
+                remainingPageBounds = DisplayHeading && DisplayTitleOnSubsequentPages ? PrintHeader(printerArgs, printerArgs.MarginBounds) : printerArgs.MarginBounds;
             }
 
             // Print main body
             Print(printerArgs, remainingPageBounds);
 
-            // Don't display page number if we only have one page
-            if (printerArgs.HasMorePages || Page != 1)
+            // Don't display page number if they are off or we only have one page
+            if (DisplayPageNumbers && (printerArgs.HasMorePages || Page != 1))
             {
                 // Runs after Print, so the derived Print must set HasMorePages before returning. A
                 // one-page report gets no number; every page of a longer report does, including
@@ -383,7 +383,10 @@ namespace SolroVia
             remainingBounds = PrintHzLine(printerArgs, remainingBounds);
 
             // Print header
-            remainingBounds = PrintHeader(printerArgs, remainingBounds);
+            if (DisplayHeading)
+            {
+                remainingBounds = PrintHeader(printerArgs, remainingBounds);
+            }
 
             return remainingBounds;
            
