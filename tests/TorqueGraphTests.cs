@@ -29,7 +29,8 @@ namespace JalreVel.Tests
           foreach (int n in sizes) { var c = new byte[n]; Array.Copy(all, at, c, 0, n); _chunks.Enqueue(c); at += n; }
         }
       }
-      public override void Flush() { }
+      public readonly ManualResetEvent Flushing = new ManualResetEvent(true);
+      public override void Flush() { Flushing.WaitOne(); }
       public override bool DataAvailable { get { lock (_chunks) return _chunks.Count > 0; } }
       public override byte ReadByte() {
         lock (_chunks) {
@@ -56,6 +57,11 @@ namespace JalreVel.Tests
 
     static T Field<T>(object o, string name) {
       return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    static bool Shows(GraphControl graph, Color color) {
+      var image = (Bitmap)graph.Controls.OfType<PictureBox>().Single().Image;
+      return Enumerable.Range(0, image.Width * image.Height).Any(i => image.GetPixel(i % image.Width, i / image.Width).ToArgb() == color.ToArgb());
     }
 
     [Fact]
@@ -97,6 +103,43 @@ namespace JalreVel.Tests
       }
       finally {
         comms.StopComms();
+      }
+    }
+
+    [Fact]
+    public void CommsStopsWhenStoppedBeforeItsThreadRuns() {
+      var io = new ChunkedStream();
+      io.Flushing.Reset();                      // holds the thread before its loop
+      var comms = new Comms(io);
+      var stopper = new Thread(comms.StopComms);
+      try {
+        stopper.Start();
+        Until(() => Field<bool>(comms, "_stop"));
+        io.Flushing.Set();
+        Assert.True(stopper.Join(3000));
+      }
+      finally {
+        io.Flushing.Set();
+        typeof(Comms).GetField("_stop", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(comms, true);
+      }
+    }
+
+    [Fact]
+    public void GraphKeepsTheCurveWhenThePeakWidensTheScale() {
+      var run = new List<byte>();
+      foreach (short t in new short[] { 10, 20, 30 }) Msg(run, t, 0xFEEC);
+      Msg(run, 200, 0xABCD);                    // above the 105 of the default scale
+      var io = new ChunkedStream();
+      var window = new TrqGraphWindow(io);
+      var graph = (GraphControl)window.Controls[0];
+      try {
+        window.Show();
+        io.Chunk(run.ToArray(), run.Count);
+        Until(() => Shows(graph, Color.Green) && Shows(graph, Color.BlueViolet));
+      }
+      finally {
+        window.Close();
+        window.Dispose();
       }
     }
 

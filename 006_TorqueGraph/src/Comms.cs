@@ -57,6 +57,7 @@ namespace TorqueGraph
             ThisThread = new Thread(StartComms);
             Torques = new List<short>();
             OldTorques = new List<short>();
+            _stop = false;
             ThisThread.Start();
         }
 
@@ -257,7 +258,6 @@ namespace TorqueGraph
                 }
                 _trqStartTimer.Restart();
 
-                _stop = false;
                 DoComms();
             }
             catch (System.Exception)

@@ -154,7 +154,7 @@ namespace TorqueGraph
 			OffsetY = G.MeasureString("9999", AxisFont).Height + 3;
 			Width = bm.Width;
 			Height = bm.Height - OffsetY;
-			UpdateGraphLimits(iMaxY, iMaxX);
+			UpdateGraphLimits(iMaxY - 5, iMaxX - 5);
 		}
 		/// <summary>
 		/// Draws incrementally from iLastDraw; the caller keeps that index between calls.
@@ -198,14 +198,14 @@ namespace TorqueGraph
 
 			if ((!DrawnPeak) && (peak != 0))
 			{
-				// A peak off the chart widens the scale and forces the curve to be redrawn on the
-				// next call.
+				// A peak off the chart widens the scale and the curve is redrawn at once.
 				if ((peak > iMaxY) || (peak < iMinY))
 				{
 					UpdateGraphLimits(peak, 0);
-					iLastDraw = 0;
+					for (int i = 1; i < torques.Count; i++)
+						G.DrawLine(StdPen, GetXValue(i), GetYValue(torques[i]), GetXValue(i - 1), GetYValue(torques[i - 1]));
 				}
-				G.DrawLine(new Pen(Brushes.Green), OffsetX, GetYValue(peak), Width, GetYValue(peak));
+				G.DrawLine(Pens.Green, OffsetX, GetYValue(peak), Width, GetYValue(peak));
 				string strPeak = peak.ToString();
 				if (unitsText != "")
 					strPeak = strPeak + " " + unitsText;

@@ -83,9 +83,11 @@ namespace TorqueGraph
             if (Width != 0 && Height != 0 && _graph != null)
             {
                 // re draw the graph since the window has changed size.
+                Bitmap oldBm = _bm;
                 _bm = new Bitmap(GraphPB.Width, GraphPB.Height);
                 GraphPB.Image = _bm;
                 _graph.Redraw(_bm);
+                oldBm.Dispose();
                 UpdateTrqStrings();
             }
         }

@@ -23,7 +23,8 @@ namespace TorqueGraph
             e.Graphics.TranslateTransform(Width / 2 - dim.Height / 2, (dim.Width / 2) + 1 +  (Height / 2));
             // At 270 degrees the text reads bottom to top from the origin.
             e.Graphics.RotateTransform(270);
-            e.Graphics.DrawString(Text, Font, new SolidBrush(this.ForeColor), 0, 0);
+            using (Brush brush = new SolidBrush(this.ForeColor))
+                e.Graphics.DrawString(Text, Font, brush, 0, 0);
             e.Graphics.ResetTransform();
         }
 
@@ -49,6 +50,7 @@ namespace TorqueGraph
             {
                 Graphics g = CreateGraphics();
                 int w = (int)g.MeasureString(Text, Font).Width;
+                g.Dispose();
                 // Text length sets the height and one font height sets the width, swapped because
                 // the text is rotated.
                 Height = Margin.Top + w + Margin.Bottom + 3;
