@@ -107,6 +107,31 @@ namespace JalreVel.Tests
         }
 
         [Fact]
+        public void SerialAndBluetoothScansListOrdinaryPorts()
+        {
+            // The test run keeps Mono's HKLM in its own folder (test.runsettings: MONO_REGISTRY_PATH).
+            using (var ports = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Hardware\\DeviceMap\\SerialComm"))
+            {
+                ports.SetValue("\\Device\\Serial0", "COM1");
+                ports.SetValue("\\Device\\BthModem0", "COM5");
+                ports.SetValue("\\Device\\Silabser0", "COM3");
+            }
+            try
+            {
+                using (var form = new Form())
+                {
+                    var serial = new SerialDeviceConnection(new CP210xDeviceConnection(form, new Regex("cp210x")));
+                    Assert.Equal(new[] { "com1", "com5" }, serial.GetScannableConnections().OrderBy(p => p));
+                    Assert.Equal(new[] { "btcom5" }, new BTSerialDeviceConnection().GetScannableConnections());
+                }
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree("Hardware");
+            }
+        }
+
+        [Fact]
         public void CP210xConnectionRaisesDevicesConnectedOnAttachAndRemove()
         {
             using (var form = new Form())

@@ -160,9 +160,10 @@ namespace AlvoTra
             {
                 lock (ThreadLock)
                 {
+                    // Cleared before writing, so a change made meanwhile stays flagged for the next save.
+                    Changed = false;
                     Serializer.Serialize(stream, this);
                 }
-                Changed = false;
             }
         }
 

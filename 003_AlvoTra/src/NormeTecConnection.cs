@@ -106,7 +106,7 @@ namespace AlvoTra
                 {
                     // The port is compared case-insensitively, so "com3" against "COM3" does not
                     // count as a change.
-                    if (String.Compare(device.ConnectionString, connectionString, StringComparison.OrdinalIgnoreCase) != 0 || device.SerialNum != serialNum || device.Version != version)
+                    if (String.Compare(device.ConnectionString, connectionString, StringComparison.OrdinalIgnoreCase) != 0 || device.SerialNum != serialNum || device.Version != version || device.Match != match)
                     {
                         update = true;
                     }
@@ -114,6 +114,7 @@ namespace AlvoTra
                     device.ConnectionString = connectionString;
                     device.SerialNum = serialNum;
                     device.Version = version;
+                    device.Match = match;
                 }
 
                 if (update)

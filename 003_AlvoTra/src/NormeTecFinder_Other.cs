@@ -16,10 +16,14 @@ namespace AlvoTra
         public void Update(NormeTec device, string serialNum, string version, NormeTec.DeviceMatch match)
         {
             // Update does nothing when the device's connection type has not been registered.
-            if (!_connections.ContainsKey(device.ConnectionType))
-                return;
+            NormeTecConnection con;
+            lock (ConnectionsLock)
+            {
+                if (!_connections.ContainsKey(device.ConnectionType))
+                    return;
 
-            NormeTecConnection con = _connections[device.ConnectionType];
+                con = _connections[device.ConnectionType];
+            }
 
             string cacheID = con.UpdateDevice(device.ConnectionString, serialNum, version, match);
 

@@ -44,7 +44,7 @@ namespace AlvoTra
                 int curConProgress = 0;
                 
                 int max;
-                // Both branches give the same value, so max is always the number of fixed ports,
+                // Both branches give the same value, so max starts as the number of fixed ports,
                 // whatever types are scanned.
                 if (connectionTypesToScan.Count == 3)
                     max = ports.Count();
@@ -68,6 +68,8 @@ namespace AlvoTra
                         if (devCon != null)
                         {
                             devConns = devCon.GetScannableConnections();
+                            // Connections beyond the fixed ports raise max, so Progress stays below 100.
+                            max = Math.Max(max, curConProgress + devConns.Count);
                             // The scanned-device list of each connection is cleared before it is
                             // refilled, so devices missing from this scan drop out of it.
                             devCon.ClearScannedDevices();
@@ -84,8 +86,7 @@ namespace AlvoTra
                                 curConProgress++;
                                 // Adding 1 to max keeps a single-type scan below 100 until the
                                 // final lookup sets it. For example, with 4 ports the values are
-                                // 20, 40, 60 and 80. Connections beyond max can push the value
-                                // past 100.
+                                // 20, 40, 60 and 80.
                                 Progress = 100 * curConProgress / (max + 1);
 
                                 if (conName == "CP210x")

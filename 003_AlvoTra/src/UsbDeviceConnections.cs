@@ -172,8 +172,8 @@ namespace AlvoTra
         }
 
         /// <summary>
-        /// Keeps registry serial entries whose value name contains "silab" or "vcp" but not
-        /// "bthmodem", and whose data starts with "COM".
+        /// Keeps every registry serial entry whose data starts with "COM", Bluetooth ones too:
+        /// the Bluetooth scan looks its ports up in this list.
         /// </summary>
         private static string[] GetPortNames()
         {
@@ -196,27 +196,14 @@ namespace AlvoTra
                     rPort = (string)rk.GetValue(value);
                     Microsoft.Win32.RegistryValueKind kind = rk.GetValueKind(value);
 
-                    if (!value.ToLowerInvariant().Contains("bthmodem"))
+                    if (rPort != null && rPort.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
                     {
-                        if (value.ToLowerInvariant().Contains("silab"))
-                        {
-                            if (rPort != null && rPort.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
-                            {
-                                candidateDevicePorts.Add(rPort);
-                            }
-                        }
-                        else if (value.ToLowerInvariant().Contains("vcp"))
-                        {
-                            if (rPort != null && rPort.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
-                            {
-                                candidateDevicePorts.Add(rPort);
-                            }
-                        }
+                        candidateDevicePorts.Add(rPort);
                     }
                 }
+                rk.Close();
             }
             //convert generic list to string array
-            //remove any bluetooth ports
 
             return candidateDevicePorts.ToArray();
         }
@@ -260,6 +247,7 @@ namespace AlvoTra
                         }
                     }
                 }
+                rk.Close();
             }
             //convert generic list to string array
             //remove any bluetooth ports
@@ -484,7 +472,7 @@ namespace AlvoTra
                 }
                 else
                 {
-                    // Unlike the base version, a change in Match also counts as an update here.
+                    // As in the base version, a change in Match also counts as an update.
                     if (String.Compare(device.ConnectionString, connectionString, StringComparison.OrdinalIgnoreCase) != 0 || device.SerialNum != serialNum || device.Version != version || device.Match != match)
                     {
                         update = true;
@@ -626,7 +614,7 @@ namespace AlvoTra
                 }
                 else
                 {
-                    if (String.Compare(device.ConnectionString, connectionString, StringComparison.OrdinalIgnoreCase) != 0 || device.SerialNum != serialNum || device.Version != version)
+                    if (String.Compare(device.ConnectionString, connectionString, StringComparison.OrdinalIgnoreCase) != 0 || device.SerialNum != serialNum || device.Version != version || device.Match != match)
                     {
                         update = true;
                     }
@@ -634,6 +622,7 @@ namespace AlvoTra
                     device.ConnectionString = connectionString;
                     device.SerialNum = serialNum;
                     device.Version = version;
+                    device.Match = match;
                 }
 
                 if (update)
