@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using LorbeTix;
 using Xunit;
@@ -37,6 +41,27 @@ namespace JalreVel.Tests
       int len;
       Assert.True(Link(io).GetReply('L', out len, data, false));
       Assert.Equal("a.log\nb.log", Encoding.ASCII.GetString(data, 0, len));
+    }
+
+    [Fact]
+    public void GetReplyWaitsInProgressTimeoutForDelayedReply() {
+      var io = new DelayedReplyStream();
+      io.Reply(0x06); io.Reply("M06FF01AN");
+      var tt = new TelreTec { IO = io, ProgressMessagesEnabled = true, InProgressTimeout = 9000 };
+      var data = new byte[100];
+      int len;
+      Assert.True(tt.GetReply('N', out len, data, false));
+      Assert.Equal("ABC", Encoding.ASCII.GetString(data, 0, len));
+    }
+
+    /// <summary>Sends the delayed reply only to a read that waits longer than the response timeout.</summary>
+    class DelayedReplyStream : MemoryTelreTecStream
+    {
+      bool _delayed;
+      public override byte ReadByte() {
+        if (Incoming.Count == 0 && !_delayed && ReadTimeout > 2000) { _delayed = true; Reply(0x06); Reply("M08FF01NABC"); }
+        return base.ReadByte();
+      }
     }
 
     [Fact]
@@ -89,8 +114,35 @@ namespace JalreVel.Tests
       tcp = (TcpIpStream)streams.GetStreamForConnectionString("127.0.0.1:5000");
       Assert.Equal("127.0.0.1", tcp.TargetIPAddr);
       Assert.Equal(5000, tcp.Port);
+      Assert.Equal(9600, ((SerialStream)streams.GetStreamForConnectionString("com3,9600")).BaudRate);
+      Assert.Equal(9600, ((BTSerialStream)streams.GetStreamForConnectionString("btCOM5,9600")).BaudRate);
       Assert.Null(streams.GetStreamForConnectionString("not a device"));
       Assert.Throws<ArgumentException>(() => streams.Add(new TcpIpStream()));
+    }
+
+    [Fact]
+    public void TcpIpOpenGivesUpAfterItsTimeout() {
+      // A listener whose backlog is full leaves the next connect pending.
+      var listener = new TcpListener(IPAddress.Loopback, 0);
+      listener.Start(0);
+      int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+      var fill = new List<TcpClient>();
+      try {
+        for (int i = 0; i < 4; i++) {
+          var c = new TcpClient();
+          fill.Add(c);
+          if (!c.ConnectAsync(IPAddress.Loopback, port).Wait(500)) break;
+        }
+        var tcp = new TcpIpStream();
+        tcp.SetConnectionString("127.0.0.1:" + port);
+        var timer = Stopwatch.StartNew();
+        Assert.Throws<ApplicationException>(() => tcp.Open());
+        Assert.True(timer.ElapsedMilliseconds < 6000, "Open took " + timer.ElapsedMilliseconds + " ms");
+      }
+      finally {
+        foreach (var c in fill) c.Close();
+        listener.Stop();
+      }
     }
   }
 }

@@ -137,9 +137,9 @@ namespace LorbeTix
         }
         // COM Port
         uint comInt;
-        // Only "com" followed by an unsigned number, such as "com4", is accepted; "com4,9600"
-        // fails the parse here.
-        if (conStr.StartsWith("com") && uint.TryParse(conStr.Substring(3), out comInt)) {
+        // Only "com" followed by an unsigned number, such as "com4", is accepted; a baud may follow
+        // after a comma, as in "com4,9600".
+        if (conStr.StartsWith("com") && uint.TryParse(conStr.Split(',')[0].Substring(3), out comInt)) {
           isValid = true;
         }
       }

@@ -72,13 +72,19 @@ namespace LorbeTix
         IAsyncResult ar = _client.BeginConnect(TargetIPAddr, Port, null, null);
 
         // Waits at most 3000 ms for the connect; a later completion is treated as failure.
-        ar.AsyncWaitHandle.WaitOne(3000, true);
+        bool completed = ar.AsyncWaitHandle.WaitOne(3000, true);
 
         if (!_client.Connected) { 
-          // EndConnect is called on failure too so the socket error surfaces instead of the
-          // generic exception.
-          _client.EndConnect(ar);
-          Close();
+          // EndConnect is called on a finished failure too so the socket error surfaces instead of
+          // the generic exception; a still pending attempt is not waited for.
+          try {
+            if (completed) {
+              _client.EndConnect(ar);
+            }
+          }
+          finally {
+            Close();
+          }
           throw new ApplicationException("Failed to connect");
         }else{
           _client.EndConnect(ar);

@@ -201,14 +201,14 @@ namespace LorbeTix {
       return valid;
     }
 
-    private bool GetHeader(char cmd, out int length, out bool inProgress) {
+    private bool GetHeader(char cmd, int timeout, out int length, out bool inProgress) {
       bool success = false;
       int idx = 0;
       byte[] header = new byte[HDR_LEN];
       length = 0;
       inProgress = false;
 
-      IO.ReadTimeout = ResponseTimeout;
+      IO.ReadTimeout = timeout;
 
       // With WaitAck set, a first byte other than ACK ends the read with "No ACK detected".
       if (!WaitAck || IO.ReadByte() == ACK) {
@@ -318,7 +318,7 @@ namespace LorbeTix {
       LastErrorCode = -1;
 
       try {
-        if (GetHeader(cmd, out length, out inProgress)) {
+        if (GetHeader(cmd, ResponseTimeout, out length, out inProgress)) {
           success = true;
 
           //If in progress, then need to check for the header again
@@ -326,7 +326,7 @@ namespace LorbeTix {
             // The delayed reply may take longer, so it gets its own timeout.
             IO.ReadTimeout = InProgressTimeout;
 
-            success = GetHeader(cmd, out length, out inProgress);
+            success = GetHeader(cmd, InProgressTimeout, out length, out inProgress);
           }
           // A second "in progress" header is treated as failure.
           if (!success || inProgress || !GetData(ref length, data)) {
