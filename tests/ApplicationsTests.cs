@@ -178,6 +178,53 @@ namespace JalreVel.Tests
                 w.Type("New line");
                 Assert.Equal("Description Line 1: 'New line'", description.Text);
                 Assert.Equal(2, w.Messages.Count);
+
+                // Units are a number too: saving other text would not parse.
+                TreeNode units = w.Tree.Nodes[3];
+                w.Edit(units, "x");
+                Assert.Equal("x is not a valid number", w.Messages.Last());
+                w.Type("2");
+                Assert.Equal("Units: '2'", units.Text);
+            }
+        }
+
+        // Escape in the edit box ends a label edit with a null label: each node keeps its value, and the app is
+        // left unchanged (a change prompt on leaving it would be answered No).
+        [Fact]
+        public void EscapeKeepsTheValueAndTheAppUnchanged()
+        {
+            using (var w = new AppsWindow("Presets.4fn", "", "App000.app", App0, "App001.app", App1))
+            {
+                w.Show();
+                w.Select(0);
+                foreach (TreeNode node in new[] { w.Tree.Nodes[1], w.Tree.Nodes[4].Nodes[2] })
+                {
+                    w.Tree.SelectedNode = node;
+                    node.BeginEdit();
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w.EditBox, new object[] { new KeyEventArgs(Keys.Escape) });
+                    Assert.False(w.EditBox.Visible);
+                }
+                Assert.Equal("Description Line 1: 'Line one'", w.Tree.Nodes[1].Text);
+                Assert.Equal("Torque: 10", w.Tree.Nodes[4].Nodes[2].Text);
+                w.Answers.Enqueue("No");
+                w.Select(1);
+                Assert.Empty(w.Messages);
+            }
+        }
+
+        // Copy to the PC's list after an edit, saved at the prompt: the copy has the edit.
+        [Fact]
+        public void CopyAfterSavingAnEditCopiesTheEditedApp()
+        {
+            using (var w = new AppsWindow("Presets.4fn", "", "App000.app", App0))
+            {
+                w.Show();
+                w.Select(0);
+                w.Edit(w.Tree.Nodes[4].Nodes[2], "42");
+                w.Answers.Enqueue("Yes");
+                w.Get<Button>("CopyLeftButton").PerformClick();
+                Assert.Equal(new[] { "The selected application has changed. Save it now?" }, w.Messages);
+                Assert.Equal(App0.Replace("\r\n10\r\n", "\r\n42\r\n").Replace("\r\n", Environment.NewLine), File.ReadAllText(Path.Combine(w.Dir, "Data", "Apps", "App000.app")));
             }
         }
 

@@ -99,6 +99,19 @@ namespace JalreVel.Tests
             }
         }
 
+        // Landscape Letter is 11 in (792 points) wide: the printed report and its bolts' sub-report fit between
+        // the margins, so no column goes onto a page of its own.
+        [Fact]
+        public void ReportsFitBetweenTheMarginsOfALandscapeLetterPage()
+        {
+            foreach (Telerik.Reporting.Report report in new Telerik.Reporting.Report[] { new LogReport(), new LogDetail() })
+            {
+                Assert.True(report.PageSettings.Landscape && report.PageSettings.PaperKind == PaperKind.Letter, report.Name);
+                var margins = report.PageSettings.Margins;
+                Assert.True(margins.Left.Points + report.Width.Points + margins.Right.Points <= 792, report.Name);
+            }
+        }
+
         // Draws each page to a bitmap instead of a printer.
         class BitmapPrintController : PrintController
         {

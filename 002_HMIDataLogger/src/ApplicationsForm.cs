@@ -104,9 +104,11 @@ namespace HMI_DataLogger
             if (sender == _treeViewItem)
             {
                 TreeNode editedNode = AppTreeView.SelectedNode;
+                //A null label (Escape or unchanged text) keeps the value that the edit started with
+                string label = e.Label ?? editedNode.Text;
                 if (editedNode.ImageIndex == 0 || editedNode.ImageIndex == 1)
                 {
-                    editedNode.Text = _treeViewCulledText + '\'' + e.Label + '\'';
+                    editedNode.Text = _treeViewCulledText + '\'' + label + '\'';
                 }
                 else if (editedNode.ImageIndex == 3)
                 {
@@ -114,9 +116,10 @@ namespace HMI_DataLogger
                 }
                 else
                 {
-                    editedNode.Text = _treeViewCulledText + e.Label;
+                    editedNode.Text = _treeViewCulledText + label;
                 }
-                _changed = true;
+                if (e.Label != null)
+                    _changed = true;
             }
             else
             {
@@ -167,6 +170,7 @@ namespace HMI_DataLogger
                             e.Cancel = true;
                         }
                         break;
+                    case 1:
                     case 2:
                         ushort num;
                         if (!ushort.TryParse(e.Label, out num))
@@ -543,9 +547,12 @@ namespace HMI_DataLogger
         private void CopyApp(ApplicationFile app, string newPath, string newFilename)
         {
             bool cont = true;
+            bool changed = _changed;
             DialogResult result = CheckChanged("The selected application has changed. Save it now?");
             if (result == DialogResult.Cancel)
                 cont = false;
+            else if (changed && result == DialogResult.Yes)
+                app = _selectedApp;//The save reloaded the apps: copy the saved one
             if (cont)
             {
                 if (File.Exists(Path.Combine(newPath, newFilename)))
@@ -568,6 +575,8 @@ namespace HMI_DataLogger
                 if (cont)
                 {
                     app.SaveToDisk(newFilename, newPath);
+                    if (newPath == _tempDir)
+                        _needsUpload = true;
                     ReloadApps();
                 }
             }
@@ -586,7 +595,6 @@ namespace HMI_DataLogger
             if (_selectedApp != null && _selectedApp == SavedAppsLB.SelectedItem)
             {
                 CopyApp(_selectedApp, _tempDir, _selectedApp.FileName);
-                _needsUpload = true;
             }
         }
 
@@ -696,7 +704,11 @@ namespace HMI_DataLogger
                     _jalrevelDataRetriever.Status = _lastErr;
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                _retrievalResult = false;
+                _jalrevelDataRetriever.Status = ex.Message;
+            }
         }
 
         void _bgUpdater_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -848,8 +860,10 @@ namespace HMI_DataLogger
                         "\r\n#2: A detail file: " + detailFile + "\r\n\r\n" +
                         "Both files are saved in this PC folder: " + DestinationFolder, MessageBoxButtons.OK);
                 }
-                catch
-                { }
+                catch (Exception ex)
+                {
+                    MsgBox.Show("Error exporting application\r\n" + ex.Message, MessageBoxButtons.OK);
+                }
                 finally
                 {
                     if (sw != null) sw.Close();

@@ -499,8 +499,8 @@ namespace HMI_DataLogger
             this.Name = "LogDetail";
             this.PageSettings.Landscape = true;
             this.PageSettings.Margins.Bottom = Telerik.Reporting.Drawing.Unit.Mm(25.399999618530273D);
-            this.PageSettings.Margins.Left = Telerik.Reporting.Drawing.Unit.Mm(25.399999618530273D);
-            this.PageSettings.Margins.Right = Telerik.Reporting.Drawing.Unit.Mm(25.399999618530273D);
+            this.PageSettings.Margins.Left = Telerik.Reporting.Drawing.Unit.Mm(12.699999809265137D);
+            this.PageSettings.Margins.Right = Telerik.Reporting.Drawing.Unit.Mm(12.699999809265137D);
             this.PageSettings.Margins.Top = Telerik.Reporting.Drawing.Unit.Mm(25.399999618530273D);
             this.PageSettings.PaperKind = System.Drawing.Printing.PaperKind.Letter;
             reportParameter1.Name = "BoltLogCollectiionId";

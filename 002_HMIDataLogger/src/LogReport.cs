@@ -153,8 +153,8 @@ namespace HMI_DataLogger
             this.Name = "LogReport";
             this.PageSettings.Landscape = true;
             this.PageSettings.Margins.Bottom = Telerik.Reporting.Drawing.Unit.Mm(25.4D);
-            this.PageSettings.Margins.Left = Telerik.Reporting.Drawing.Unit.Mm(25.4D);
-            this.PageSettings.Margins.Right = Telerik.Reporting.Drawing.Unit.Mm(25.4D);
+            this.PageSettings.Margins.Left = Telerik.Reporting.Drawing.Unit.Mm(12.7D);
+            this.PageSettings.Margins.Right = Telerik.Reporting.Drawing.Unit.Mm(12.7D);
             this.PageSettings.Margins.Top = Telerik.Reporting.Drawing.Unit.Mm(25.4D);
             this.PageSettings.PaperKind = System.Drawing.Printing.PaperKind.Letter;
             reportParameter1.Name = "ToolDescription";

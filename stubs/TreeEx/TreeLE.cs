@@ -2,7 +2,8 @@
 // are checked by a ValidateLabelEdit handler with the typed text before they end; a refused edit stays open with
 // the handler's text, an accepted one keeps the text that the AfterLabelEdit handler set. Written for Mono's
 // TreeView, which fills its edit box before BeforeLabelEdit, gives a null label on Escape or when nothing was
-// typed, and writes the label over the node after AfterLabelEdit unless that cancels.
+// typed, and writes the label over the node after AfterLabelEdit unless that cancels. AfterLabelEdit gets that
+// null label as a TreeView gives it, and a null label leaves the node's text as it is.
 using System;
 using System.Windows.Forms;
 
@@ -59,9 +60,9 @@ namespace TreeEx
             }
             else
             {
-                NodeLabelEditEventArgs after = new NodeLabelEditEventArgs(node, e.Label == null ? text : e.Label);
+                NodeLabelEditEventArgs after = new NodeLabelEditEventArgs(node, e.Label);
                 base.OnAfterLabelEdit(after);
-                if (!after.CancelEdit && node.Text == text)
+                if (!after.CancelEdit && after.Label != null && node.Text == text)
                     node.Text = after.Label;
             }
         }
