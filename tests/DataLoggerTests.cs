@@ -170,6 +170,23 @@ namespace JalreVel.Tests
             }
         }
 
+        // A saved COM port that is not present is listed, checked, when the Com Port menu opens: that neither
+        // connects to it nor replaces the selected device.
+        [Fact]
+        public void MissingSavedComPortIsListedWithoutConnecting()
+        {
+            using (var w = new Window("COM7"))
+            {
+                var device = w.Get<JALREVELThreadedWrapper>("JalreVelDataRetriever").Device;
+                var ports = w.Get<ToolStripMenuItem>("comPortToolStripMenuItem");
+                ports.ShowDropDown();
+                ports.HideDropDown();
+                Assert.True(ports.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "COM7").Checked);
+                Assert.Empty(w.Boxes);
+                Assert.Same(device, w.Get<JALREVELThreadedWrapper>("JalreVelDataRetriever").Device);
+            }
+        }
+
         [Fact]
         public void DeviceJobWithoutASelectedToolIsRefused()
         {

@@ -102,6 +102,20 @@ namespace JalreVel.Tests
       }
     }
 
+    // A tool that gives no version to V has it read from the first 512 bytes of Startup.4fn, where the
+    // text after a continuation marker may run past them.
+    [Fact]
+    public void OlderToolsVersionIsReadFromItsStartupFile() {
+      using (var dev = new StandIn(version: "")) {
+        byte[] marker = { 36, 1, 22, 104, 247, 255, 52, 1 };
+        File.WriteAllBytes(dev.PathOf("Startup.4fn"), System.Text.Encoding.ASCII.GetBytes("Touch Version 31\0")
+          .Concat(marker).Concat(Enumerable.Repeat((byte)'.', 600)).ToArray());
+        var wrapper = Wrapper(dev);
+        Assert.Equal("", wrapper.GetConnectionStatus());
+        Assert.Equal("JALREVEL 3.1", wrapper.Device.Version);
+      }
+    }
+
     [Fact]
     public void ScanFindsTheCachedToolAsAFullMatch() {
       using (var dev = new StandIn()) {
@@ -222,7 +236,7 @@ namespace JalreVel.Tests
     public void ApplicationsAreDownloadedAndDeleted() {
       using (var dev = new StandIn()) {
         File.WriteAllText(dev.PathOf("App001.app"), "Wheel\nNuts\n3\nFront\nleft\n100\n0\n4");
-        File.WriteAllText(dev.PathOf("App002.app"), "Body\n\n3");
+        File.WriteAllText(dev.PathOf("App002.app"), "B\u00f6dy\n\n3");
         File.WriteAllText(dev.PathOf("Presets.4fn"), "p");
         string dest = Path.Combine(dev.Folder, "pc");
         var wrapper = Wrapper(dev, "SN4711");
@@ -230,7 +244,13 @@ namespace JalreVel.Tests
         Assert.True(Run(wrapper, () => wrapper.StartDownloadFiles(dest, "*.app")).Success);
         Assert.Equal("Files downloaded successfully", wrapper.Status);
         foreach (string app in new[] { "App001.app", "App002.app" })
-          Assert.Equal(File.ReadAllText(dev.PathOf(app)), File.ReadAllText(Path.Combine(dest, app)));
+          Assert.Equal(File.ReadAllBytes(dev.PathOf(app)), File.ReadAllBytes(Path.Combine(dest, app)));
+
+        // A file that cannot be saved (a folder holds its name) fails the download.
+        File.Delete(Path.Combine(dest, "App002.app"));
+        Directory.CreateDirectory(Path.Combine(dest, "App002.app"));
+        Assert.False(Run(wrapper, () => wrapper.StartDownloadFiles(dest, "*.app")).Success);
+        Assert.Equal("ERROR: Failed to write file to disk", wrapper.Status);
 
         Assert.True(Run(wrapper, () => wrapper.StartDeleteFiles("*.app")).Success);
         Assert.Equal("Files deleted successfully", wrapper.Status);

@@ -350,8 +350,12 @@ namespace HMI_DataLogger
         {
             
             // Do the copy
+            // The new list takes over the lock object, so every thread keeps locking the same one.
             lock (_erads.ThreadLock)
+            {
+                e.Devices.ThreadLock = _erads.ThreadLock;
                 _erads = e.Devices;
+            }
 
             // Set up an update the the GUI
             UpdateErads = true;
@@ -485,7 +489,7 @@ namespace HMI_DataLogger
 
             // No match.. create a temporary one.
             ToolStripMenuItem cb = new ToolStripMenuItem(name.ToUpper());
-            cb.CheckedChanged += port_OnClick;
+            cb.Click += port_OnClick;
             cb.Enabled = false;
             cb.Checked = true;
 
@@ -604,8 +608,8 @@ namespace HMI_DataLogger
         /// <param name="e"></param>
         private void port_OnClick(object sender, System.EventArgs e)
         {
-            // The handler is also attached to CheckedChanged for temporary ports, so sender is
-            // always a menu item.
+            // The handler is attached only to menu items' Click, temporary ports included, so
+            // sender is always a menu item.
             ToolStripMenuItem clickedItem = (ToolStripMenuItem)sender;
 
             // This checks the COM branch under manual selection and unchecks listed devices,
@@ -667,8 +671,8 @@ namespace HMI_DataLogger
         {
             // This runs on the worker thread. Only the flags are set, and timer1_Tick handles the
             // result.
-            RetrievalComplete = true;
             RetrievalResult = e.Success;
+            RetrievalComplete = true;
         }
 
         // Starts the retrieval and writing to database.
@@ -1030,8 +1034,9 @@ namespace HMI_DataLogger
                                     return;
                                 }
                             }
-                            // Select 0 if not found
-                            this.boltLogCollectionComboBox.SelectedIndex = 0;
+                            // Select 0 if not found (a tool with no logs keeps an empty list)
+                            if (this.boltLogCollectionComboBox.Items.Count > 0)
+                                this.boltLogCollectionComboBox.SelectedIndex = 0;
                             this.boltLogCollectionComboBox_SelectedIndexChanged(this, null);
                             return;
                         }  // if tool found

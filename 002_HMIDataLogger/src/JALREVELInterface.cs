@@ -486,7 +486,7 @@ namespace HMI_DataLogger
 
             } while (!Stop && offset < size);
 
-            return true;
+            return !Stop;
         }
 
         private bool DownloadLogs(StringCollection logs)
@@ -1533,8 +1533,8 @@ namespace HMI_DataLogger
 
                 string file;
 
-                // One failed download stops the loop and makes the result false. Files already
-                // written stay on disk.
+                // One failed download or save stops the loop and makes the result false. Files
+                // already written stay on disk.
                 foreach (string filename in fileList)
                 {
                     Progress = 0;
@@ -1544,13 +1544,18 @@ namespace HMI_DataLogger
                         StreamWriter output = null;
                         try
                         {
-                            output = new StreamWriter(GetLocalFilePath(filename), false);
-                            output.Write(file);
                             LastError = "Failed to write file to disk";
+                            // The text holds one character per byte, and Latin-1 turns each back into that byte.
+                            output = new StreamWriter(GetLocalFilePath(filename), false, System.Text.Encoding.GetEncoding(28591));
+                            output.Write(file);
 
                             ret = true;
                         }
-                        catch { }
+                        catch
+                        {
+                            ret = false;
+                            break;
+                        }
                         finally
                         {
                             if (output != null)

@@ -68,10 +68,10 @@ namespace HMI_DataLogger
                     {
                         // Skips the marker and one more byte before the next text piece.
                         startIndex += JALREVELVersionParser.CONCAT_STRING.Length + 1;
-                        check = true;
 
-                        // Go to the next zero
-                        endIndex = data.IndexOf(0, startIndex);
+                        // Go to the next zero; without one (a cut-off piece) the text ends here.
+                        endIndex = (startIndex <= data.Length) ? data.IndexOf(0, startIndex) : -1;
+                        check = (endIndex >= 0);
 
                         // Continue copying
                         if (endIndex >= 0)

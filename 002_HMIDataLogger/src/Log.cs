@@ -389,7 +389,12 @@ namespace HMI_DataLogger
                         // Non-batch bolts carry no bolt number, stored as -1.
                         tempBoltNum = -1;
                     }
-                    AddBoltToDB(Bolts[boltIdx], nextBoltNum, logID, tempBoltNum);
+                    // A bolt that fails to store fails the log, so its size is not updated and a
+                    // later import retries it.
+                    if (!AddBoltToDB(Bolts[boltIdx], nextBoltNum, logID, tempBoltNum))
+                    {
+                        return false;
+                    }
                     nextBoltNum++;
                 }
             }
