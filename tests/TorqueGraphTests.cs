@@ -157,9 +157,8 @@ namespace JalreVel.Tests
           Until(() => text.Text.Contains("130"));
           Assert.Equal(new[] { "40", "90", "130" }, text.Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
           Assert.Equal("Torque (INLB)", graph.Controls.OfType<VerticalLabel>().Single().Text);
-          var image = (Bitmap)graph.Controls.OfType<PictureBox>().Single().Image;
-          Assert.Contains(Enumerable.Range(0, image.Width * image.Height),
-            i => image.GetPixel(i % image.Width, i / image.Width).ToArgb() == Color.BlueViolet.ToArgb());
+          // The text can be shown (on a resize) before the timer draws the curve.
+          Until(() => Shows(graph, Color.BlueViolet));
 
           // A link closed under the graph is reopened with a new Comms.
           var comms = Field<Comms>(graph, "_comms");
