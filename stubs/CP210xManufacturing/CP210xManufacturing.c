@@ -1,7 +1,7 @@
 /* Stand-in for the Silicon Labs CP210x manufacturing library (CP210xManufacturing.dll), which
    LorbeTix.CP210x calls. No CP210x chip is attached to this machine: the device count is zero and
    there is nothing to open, so every call on a device reports it as not found. Built by
-   005_LorbeTix/LorbeTix.csproj and mapped in by LorbeTix.dll.config. */
+   LorbeTix/LorbeTix.csproj and mapped in by LorbeTix.dll.config. */
 #include <stdint.h>
 
 #define CP210x_SUCCESS          0x00

@@ -1,7 +1,7 @@
 /* Stand-in for the device-notification calls of Windows' user32.dll, which LorbeTix.CP210x calls.
    A registration is accepted and handed back a handle that unregistering takes back; since no USB
    device comes or goes here, no WM_DEVICECHANGE message ever follows. Built by
-   005_LorbeTix/LorbeTix.csproj and mapped in by LorbeTix.dll.config. */
+   LorbeTix/LorbeTix.csproj and mapped in by LorbeTix.dll.config. */
 #include <stdint.h>
 #include <stdlib.h>
 
