@@ -1,5 +1,5 @@
 // Stands in for the Windows installer host (InstallUtil.exe, or the setup's custom action) that runs
-// 001_DBSetup: it hands "/name=value" arguments such as /TargetDir=... to each installer's
+// DBSetup: it hands "/name=value" arguments such as /TargetDir=... to each installer's
 // Context.Parameters. Mono's installutil.exe never sets Installer.Context, so DBSetup cannot run there.
 using System;
 using System.Collections;
