@@ -58,8 +58,8 @@ namespace DBSetup
             // Multiline makes ^ match at each line start, so any line beginning with GO, in any
             // case, ends a batch. The two letters are dropped and the rest of that line joins the
             // next batch. For example, "CREATE ...;\nGO\nINSERT ..." runs as two batches.
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql);
             // One command object is reused for every batch. Only CommandText changes between runs.
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
@@ -100,8 +100,8 @@ namespace DBSetup
         private bool RunUpdate_HandleSerialNumber_Script(SQLiteConnection sqlCon)
         {
             int ret;
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql_HandleSerialNumber);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql_HandleSerialNumber);
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
             bool bRet = true;
@@ -133,8 +133,8 @@ namespace DBSetup
         private bool RunUpdate_PullDuration_Script(SQLiteConnection sqlCon)
         {
             int ret;
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql_PullDuration);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql_PullDuration);
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
             bool bRet = true;
@@ -166,8 +166,8 @@ namespace DBSetup
         private bool RunUpdate_TorqueSource_Script(SQLiteConnection sqlCon)
         {
             int ret;
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql_TorqueSource);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql_TorqueSource);
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
             bool bRet = true;
@@ -199,8 +199,8 @@ namespace DBSetup
         private bool RunUpdate_MotorTorque_Script(SQLiteConnection sqlCon)
         {
             int ret;
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql_MotorTorque);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql_MotorTorque);
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
             bool bRet = true;
@@ -232,8 +232,8 @@ namespace DBSetup
         private bool RunUpdate_X2_Script(SQLiteConnection sqlCon)
         {
             int ret;
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql_X2);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql_X2);
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
             bool bRet = true;
@@ -265,8 +265,8 @@ namespace DBSetup
         private bool RunUpdate_X3_Script(SQLiteConnection sqlCon)
         {
             int ret;
-            Regex spiltter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            string[] statements = spiltter.Split(Resources.JalreVelDatasql_X3);
+            Regex splitter = new Regex("^GO", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            string[] statements = splitter.Split(Resources.JalreVelDatasql_X3);
             SQLiteCommand command = sqlCon.CreateCommand();
             command.Connection = sqlCon;
             bool bRet = true;
