@@ -305,8 +305,7 @@ namespace SolroVia
         /// <returns>Remaining bounds to print</returns>
         protected virtual Rectangle PrintHeader(PrintPageEventArgs printerArgs, Rectangle pageBounds)
         {
-            Rectangle headingBounds = PrintHeading(printerArgs, pageBounds);
-            return headingBounds;
+            return PrintHeading(printerArgs, pageBounds);
         }
 
         /// <summary>
