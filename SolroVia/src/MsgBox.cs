@@ -266,12 +266,12 @@ namespace SolroVia
 		/// Presses on the message are passed to the base window's handlers so the window can be
 		/// dragged by its text.
 		/// </summary>
-		private void QueryLabel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void MessageLabel_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			this.MouseDownEvent( sender, e );
 		}
 
-		private void QueryLabel_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void MessageLabel_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			this.MouseUpEvent( sender, e );
 		}
@@ -352,8 +352,8 @@ namespace SolroVia
 			this.MessageLabel.TabIndex = 41;
 			this.MessageLabel.Text = "Message Goes Here";
 			this.MessageLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-			this.MessageLabel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.QueryLabel_MouseDown);
-			this.MessageLabel.MouseUp += new System.Windows.Forms.MouseEventHandler(this.QueryLabel_MouseUp);
+			this.MessageLabel.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MessageLabel_MouseDown);
+			this.MessageLabel.MouseUp += new System.Windows.Forms.MouseEventHandler(this.MessageLabel_MouseUp);
 			// 
 			// RightButton
 			// 
