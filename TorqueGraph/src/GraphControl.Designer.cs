@@ -38,7 +38,7 @@ namespace TorqueGraph
             this.GraphPB.TabIndex = 0;
             this.GraphPB.TabStop = false;
             this.DisplayTimer.Enabled = true;
-            this.DisplayTimer.Tick += new System.EventHandler(this.timer1_Tick);
+            this.DisplayTimer.Tick += new System.EventHandler(this.DisplayTimer_Tick);
             // 
             // TimeLbl
             // 
@@ -87,7 +87,7 @@ namespace TorqueGraph
             this.Name = "GraphControl";
             this.Padding = new System.Windows.Forms.Padding(10);
             this.Size = new System.Drawing.Size(603, 447);
-            this.Resize += new EventHandler(GraphControl2_Resize);
+            this.Resize += new EventHandler(GraphControl_Resize);
             ((System.ComponentModel.ISupportInitialize)(this.GraphPB)).EndInit();
             this.ResumeLayout(false);
 

@@ -59,7 +59,7 @@ namespace TorqueGraph
                 _fClearTrqText = false;
             }
         }
-        private void timer1_Tick(object sender, EventArgs e)
+        private void DisplayTimer_Tick(object sender, EventArgs e)
         {
             if (_comms != null)
             {
@@ -77,7 +77,7 @@ namespace TorqueGraph
             }
 
         }
-        private void GraphControl2_Resize(object sender, EventArgs e)
+        private void GraphControl_Resize(object sender, EventArgs e)
         {
             // A Bitmap with zero width or height throws, which can happen when minimised.
             if (Width != 0 && Height != 0 && _graph != null)
