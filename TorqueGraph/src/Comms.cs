@@ -47,10 +47,10 @@ namespace TorqueGraph
         public int ShutoffIdx { get; set; }
         public string UnitsText { get; set; }
         public bool Broken { get; set; }
-        public Comms(TelreTecStream comms)
+        public Comms(TelreTecStream commsStream)
         {
             _threadLock = new object();
-            _commsStream = comms;
+            _commsStream = commsStream;
             _commsStream.Open();
             _trqStartTimer = new SimpleTimer(1000);
             StartComms = new ThreadStart(StartCommsEntryPoint);
