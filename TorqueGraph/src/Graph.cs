@@ -70,7 +70,7 @@ namespace TorqueGraph
 			if (iMaxX < count + 5)
 				iMaxX = count + 5;
 
-			// With the initial limits of -5 to 105, a 400-pixel height gives about 3.6 pixels per
+			// With the initial limits of 0 to 105, a 400-pixel height gives about 3.8 pixels per
 			// unit.
 			ySpacing = Height / (iMaxY - iMinY);
 			xSpacing = ((Width - OffsetX) / (iMaxX));
