@@ -14,7 +14,7 @@ namespace JalreVel.Tests
     public class DeviceFinderTests
     {
         // Answers each connection string from a table; records what it was asked.
-        class TableScanner : IAlvoTracanner
+        class TableScanner : IDeviceScanner
         {
             public readonly Dictionary<string, Tuple<bool, string, string, NormeTec.DeviceMatch>> Answers =
                 new Dictionary<string, Tuple<bool, string, string, NormeTec.DeviceMatch>>();

@@ -10,12 +10,12 @@ namespace AlvoTra
     public partial class NormeTecFinder
     {
         #region ScanDevices
-        public void StartScanAll(IAlvoTracanner scanner)
+        public void StartScanAll(IDeviceScanner scanner)
         {
             StartScan(RegisteredConnectionTypes, scanner);
         }
 
-        public void StartScan(IList<String> connectionTypesToScan, IAlvoTracanner scanner)
+        public void StartScan(IList<String> connectionTypesToScan, IDeviceScanner scanner)
         {
             lock (IsRunningLock)
             {
@@ -32,7 +32,7 @@ namespace AlvoTra
             }
         }
 
-        private void ScanThread(IList<String> connectionTypesToScan, IAlvoTracanner scanner)
+        private void ScanThread(IList<String> connectionTypesToScan, IDeviceScanner scanner)
         {
             try
             {
@@ -158,7 +158,7 @@ namespace AlvoTra
 
     }
 
-    public interface IAlvoTracanner
+    public interface IDeviceScanner
     {
         bool Scan(string connectionString, out string serialNum, out string versionNum, out NormeTec.DeviceMatch match);
     }

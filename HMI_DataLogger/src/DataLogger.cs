@@ -1905,7 +1905,7 @@ namespace HMI_DataLogger
                 e1.Port = 4646;
                 e1.Baudrate = this.JalreVelDataRetriever.Baudrate;
 
-                IAlvoTracanner scanner = e1;
+                IDeviceScanner scanner = e1;
 
 
                 // The current device is blanked to an empty serial device while the scan runs. The

@@ -9,7 +9,7 @@ namespace HMI_DataLogger
     /// Probes a connection string to identify the device there. Each scan opens its own stream and
     /// closes it again.
     /// </summary>
-    internal class JalreVelScanner : IAlvoTracanner
+    internal class JalreVelScanner : IDeviceScanner
     {
         public int Baudrate { get; set; }
         public ushort Port { get; set; }
