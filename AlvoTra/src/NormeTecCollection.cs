@@ -125,7 +125,7 @@ namespace AlvoTra
         /// </summary>
         public static NormeTecCollection Load(string filename)
         {
-            NormeTecCollection alvoTra;
+            NormeTecCollection collection;
 
             if (File.Exists(filename))
             {
@@ -133,24 +133,24 @@ namespace AlvoTra
                 {
                     using (var stream = new FileStream(filename, FileMode.Open))
                     {
-                        alvoTra = (NormeTecCollection)Serializer.Deserialize(stream);
+                        collection = (NormeTecCollection)Serializer.Deserialize(stream);
                         // Loading sets fields through the serializer, so the flag is cleared to
                         // mark the freshly loaded list as unmodified.
-                        alvoTra.Changed = false;
+                        collection.Changed = false;
                     }
                 }
                 catch
                 {
-                    alvoTra = new NormeTecCollection();
+                    collection = new NormeTecCollection();
                 }
             }
             else
             {
-                alvoTra = new NormeTecCollection();
+                collection = new NormeTecCollection();
             }
 
-            alvoTra._filename = filename;
-            return alvoTra;
+            collection._filename = filename;
+            return collection;
         }
 
         public void Save(string filename)

@@ -46,7 +46,7 @@ namespace AlvoTra
             bool success = false;
             try
             {
-                NormeTecCollection rdCol = new NormeTecCollection();
+                NormeTecCollection connectedDevices = new NormeTecCollection();
                 List<NormeTecConnection> cons = new List<NormeTecConnection>();
 
                 // Connections are copied under the lock so that the slow GetConnectedDevices calls
@@ -72,14 +72,13 @@ namespace AlvoTra
                             string conStr = conList[i];
                             if (con.ConType == "CP210x")
                             {
-                                NormeTec d = null;
                                 // Only connection strings that already have an entry in the cache
                                 // are listed, so a tool that has never been scanned never appears
                                 // here.
-                                d = _cache[conStr];
+                                NormeTec d = _cache[conStr];
                                 if (d != null)
                                 {
-                                    rdCol.Add(d);
+                                    connectedDevices.Add(d);
                                 }
 
                                 if (StopThreads)
@@ -87,10 +86,9 @@ namespace AlvoTra
                             }
                             else
                             {
-                                NormeTec d = null;
-                                d = _cache[conStr];
+                                NormeTec d = _cache[conStr];
                                 if (d != null)
-                                    rdCol.Add(d);
+                                    connectedDevices.Add(d);
 
                                 if (StopThreads)
                                     break;
@@ -102,7 +100,7 @@ namespace AlvoTra
                 }
                 // DevicesUpdated is raised even after a cancel, carrying whatever was collected
                 // before the loop stopped.
-                RaiseDevicesUpdated(rdCol);
+                RaiseDevicesUpdated(connectedDevices);
 
                 if (StopThreads)
                 {
@@ -114,7 +112,7 @@ namespace AlvoTra
                     string msg;
                     // An empty result is not cancelled but still counts as unsuccessful, so
                     // FindComplete reports false.
-                    if (rdCol.Count() != 0)
+                    if (connectedDevices.Count() != 0)
                     {
                         msg = "Get Active Transducers Complete";
                         success = true;

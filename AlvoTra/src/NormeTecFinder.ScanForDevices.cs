@@ -103,9 +103,9 @@ namespace AlvoTra
                                     {
                                         Status = "Scanning " + conName + " " + curConStr + " - Transducer Found in this port";
 
-                                        string devCache = devCon.UpdateDevice(curConStr, serial, version, match);
+                                        string cacheID = devCon.UpdateDevice(curConStr, serial, version, match);
 
-                                        devCon.AddScannedDevice(devCache);
+                                        devCon.AddScannedDevice(cacheID);
                                     }
                                 }
                                 else
@@ -116,8 +116,8 @@ namespace AlvoTra
                                     if (version != "0" && version != "")
                                     {
                                         serial = "NO_SERIAL";
-                                        string devCache = devCon.UpdateDevice(curConStr, serial, version, match);
-                                        devCon.AddScannedDevice(devCache);
+                                        string cacheID = devCon.UpdateDevice(curConStr, serial, version, match);
+                                        devCon.AddScannedDevice(cacheID);
                                     }
                                     else
                                         Status = "Scanning " + conName + " " + curConStr + " - Transducer was not Found";

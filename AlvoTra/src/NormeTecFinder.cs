@@ -37,8 +37,7 @@ namespace AlvoTra
                         keys.Add(s);
                     }
                 }
-                ReadOnlyCollection<string> readOnlyKeys = new ReadOnlyCollection<string>((IList<String>)keys);
-                return readOnlyKeys;
+                return new ReadOnlyCollection<string>(keys);
             }  
         }
         public bool StopThreads { get; set; }

@@ -663,10 +663,9 @@ namespace AlvoTra
             List<string> portNames = SerialDeviceConnection.GetFixedCP210xPortNames();
             foreach (var name in portNames)
             {
-                var tempName = name;
-                if (tempName.Length > 0 && !connectedPorts.Contains(tempName.ToLower()))
+                if (name.Length > 0 && !connectedPorts.Contains(name.ToLower()))
                 {
-                    connectedPorts.Add(tempName);
+                    connectedPorts.Add(name);
                 }
             }
             return connectedPorts;
