@@ -10,12 +10,12 @@ namespace AlvoTra
     public partial class NormeTecFinder
     {
         #region ScanDevices
-        public void StartScanAll(IAlvoTracanner scanner)
+        public void StartScanAll(IDeviceScanner scanner)
         {
             StartScan(RegisteredConnectionTypes, scanner);
         }
 
-        public void StartScan(IList<String> connectionTypesToScan, IAlvoTracanner scanner)
+        public void StartScan(IList<String> connectionTypesToScan, IDeviceScanner scanner)
         {
             lock (IsRunningLock)
             {
@@ -32,7 +32,7 @@ namespace AlvoTra
             }
         }
 
-        private void ScanThread(IList<String> connectionTypesToScan, IAlvoTracanner scanner)
+        private void ScanThread(IList<String> connectionTypesToScan, IDeviceScanner scanner)
         {
             try
             {
@@ -103,9 +103,9 @@ namespace AlvoTra
                                     {
                                         Status = "Scanning " + conName + " " + curConStr + " - Transducer Found in this port";
 
-                                        string devCache = devCon.UpdateDevice(curConStr, serial, version, match);
+                                        string cacheID = devCon.UpdateDevice(curConStr, serial, version, match);
 
-                                        devCon.AddScannedDevice(devCache);
+                                        devCon.AddScannedDevice(cacheID);
                                     }
                                 }
                                 else
@@ -116,8 +116,8 @@ namespace AlvoTra
                                     if (version != "0" && version != "")
                                     {
                                         serial = "NO_SERIAL";
-                                        string devCache = devCon.UpdateDevice(curConStr, serial, version, match);
-                                        devCon.AddScannedDevice(devCache);
+                                        string cacheID = devCon.UpdateDevice(curConStr, serial, version, match);
+                                        devCon.AddScannedDevice(cacheID);
                                     }
                                     else
                                         Status = "Scanning " + conName + " " + curConStr + " - Transducer was not Found";
@@ -158,7 +158,7 @@ namespace AlvoTra
 
     }
 
-    public interface IAlvoTracanner
+    public interface IDeviceScanner
     {
         bool Scan(string connectionString, out string serialNum, out string versionNum, out NormeTec.DeviceMatch match);
     }
