@@ -1,12 +1,12 @@
 using System;
 
-using intf = System.IO.Ports;
+using System.IO.Ports;
 
 namespace LorbeTix
 {
   public class SerialStream : TelreTecStream
   {
-    protected intf.SerialPort Port { get; private set; }
+    protected SerialPort Port { get; private set; }
 
     public string PortName { get; set; }
     public int BaudRate { get; set; }
@@ -64,7 +64,7 @@ namespace LorbeTix
         }
 
         if (connect) {
-          Port = new System.IO.Ports.SerialPort(PortName, BaudRate, intf.Parity.None, 8, intf.StopBits.One);
+          Port = new SerialPort(PortName, BaudRate, Parity.None, 8, StopBits.One);
           Port.Open();
         }
 

@@ -4,15 +4,15 @@ using System.IO;
 using System.Net;
 using System.Collections.Generic;
 
-using intf = System.Net.Sockets;
+using System.Net.Sockets;
 using System.Threading;
 
 namespace LorbeTix
 {
   public class TcpIpStream : TelreTecStream
   {
-    protected intf.TcpClient _client;
-    protected intf.NetworkStream _stream;
+    protected TcpClient _client;
+    protected NetworkStream _stream;
     /// <summary>
     /// Write only queues bytes here; nothing reaches the socket until WriteNow.
     /// </summary>
@@ -68,7 +68,7 @@ namespace LorbeTix
       catch {}
 
       if (connect) {
-        _client = new intf.TcpClient();
+        _client = new TcpClient();
         IAsyncResult ar = _client.BeginConnect(TargetIPAddr, Port, null, null);
 
         // Waits at most 3000 ms for the connect; a later completion is treated as failure.
@@ -91,7 +91,7 @@ namespace LorbeTix
         }
 
         _stream = _client.GetStream();
-        intf.Socket sock = _client.Client;
+        Socket sock = _client.Client;
 
         // Nagle stays on, since WriteNow already sends a whole frame in one write.
         sock.NoDelay = false;
