@@ -112,7 +112,7 @@ namespace LorbeTix {
     public void SendCommand(char cmd, byte[] data, int length) {
       // Length counts data plus address and command but not 'M' or the length digits; above 99 the
       // two-digit field overflows.
-      byte len = (byte)(length + 4 + 1);//data, 4 src dst, 1 cmd
+      byte len = (byte)(length + HDR_SRCDEST_LEN + HDR_CMD_LEN);//data, 4 src dst, 1 cmd
 
       SendHeader(cmd, len);
 
@@ -137,16 +137,16 @@ namespace LorbeTix {
       bool valid = true;
 
       // Parses two ASCII digits; non-digits throw FormatException, which GetReply does not catch.
-      length = System.Int32.Parse(_ascii.GetString(header, idx, 2));
+      length = System.Int32.Parse(_ascii.GetString(header, idx, HDR_LEN_LEN));
 
       if (length != -1) {
-        if (length < 5) {
+        if (length < HDR_LEN_MEASURED) {
           LastError = "Invalid length in header: " + length;
           valid = false;
         }
 
         // Subtracts the address and command bytes, leaving the data byte count, e.g. 08 gives 3.
-        length -= 5;
+        length -= HDR_LEN_MEASURED;
 
       }
 
@@ -190,7 +190,7 @@ namespace LorbeTix {
       bool valid = true;
 
       if (!String.IsNullOrEmpty(MatchAddr)) {
-        string calcAddr = System.Text.Encoding.ASCII.GetString(hdrBuf, hdrIdx, 4);
+        string calcAddr = System.Text.Encoding.ASCII.GetString(hdrBuf, hdrIdx, HDR_SRCDEST_LEN);
         if (String.Compare(calcAddr, MatchAddr, StringComparison.OrdinalIgnoreCase) != 0) {
           LastError = String.Format("Cmd Addr Failed, {0} instead of {1}", calcAddr, MatchAddr);
           valid = false;
