@@ -91,10 +91,9 @@ namespace LorbeTix
         }
 
         _stream = _client.GetStream();
-        Socket sock = _client.Client;
 
         // Nagle stays on, since WriteNow already sends a whole frame in one write.
-        sock.NoDelay = false;
+        _client.Client.NoDelay = false;
       }
 
       return _client.Connected;
