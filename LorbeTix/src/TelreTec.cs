@@ -190,9 +190,9 @@ namespace LorbeTix {
       bool valid = true;
 
       if (!String.IsNullOrEmpty(MatchAddr)) {
-        string calcAddr = System.Text.Encoding.ASCII.GetString(hdrBuf, hdrIdx, HDR_SRCDEST_LEN);
-        if (String.Compare(calcAddr, MatchAddr, StringComparison.OrdinalIgnoreCase) != 0) {
-          LastError = String.Format("Cmd Addr Failed, {0} instead of {1}", calcAddr, MatchAddr);
+        string addr = System.Text.Encoding.ASCII.GetString(hdrBuf, hdrIdx, HDR_SRCDEST_LEN);
+        if (String.Compare(addr, MatchAddr, StringComparison.OrdinalIgnoreCase) != 0) {
+          LastError = String.Format("Cmd Addr Failed, {0} instead of {1}", addr, MatchAddr);
           valid = false;
         }
       }
