@@ -78,7 +78,7 @@ namespace LorbeTix
     /// A valid connection string to make a connection in the format accepted by TelreTec module
     /// </param>
     /// <returns>
-    ///The compatible TelreTectream object with valid connection string set
+    ///The compatible TelreTecStream object with valid connection string set
     ///Null if none can be found
     ///</returns>
     public TelreTecStream GetStreamForConnectionString(string connectionString) {
