@@ -817,7 +817,7 @@ namespace HMI_DataLogger
             this.tbIPAddr.ToolTipText = "Enter IP Address";
             this.tbIPAddr.Leave += new System.EventHandler(this.tbIPAddr_Click);
             this.tbIPAddr.DoubleClick += new System.EventHandler(this.tbIPAddr_dblClick);
-            this.tbIPAddr.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ibIPAddr_KeyPress);
+            this.tbIPAddr.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.tbIPAddr_KeyPress);
             this.tbIPAddr.Click += new System.EventHandler(this.tbIPAddr_Click);
             // 
             // sepGraphs

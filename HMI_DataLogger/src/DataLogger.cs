@@ -1985,7 +1985,7 @@ namespace HMI_DataLogger
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void ibIPAddr_KeyPress(object sender, KeyPressEventArgs e)
+        private void tbIPAddr_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Only Enter triggers validation and connection. Other keys edit the address normally.
             if (e.KeyChar == '\r')
@@ -2051,7 +2051,7 @@ namespace HMI_DataLogger
             // Nothing happens unless OKToStart succeeds, which includes the PC-mode prompt.
             if (OKToStart())
             {
-                string Withdrawn = "";
+                string statusMessage = "";
                 if (this.JalreVelDataRetriever.IsRunning)
                 {
                     // Any running retrieval or scan is stopped first, so the connection check does
@@ -2070,11 +2070,11 @@ namespace HMI_DataLogger
 
                 // A non-empty return is a message for the user. An empty string means nothing to
                 // report.
-                Withdrawn = this.JalreVelDataRetriever.GetConnectionStatus();
+                statusMessage = this.JalreVelDataRetriever.GetConnectionStatus();
 
-                if (Withdrawn != "")
+                if (statusMessage != "")
                 {
-                    SolroVia.MsgBox.Show(Withdrawn);
+                    SolroVia.MsgBox.Show(statusMessage);
                 }
                 // This makes the next timer tick refresh the connection labels from the new
                 // status.
