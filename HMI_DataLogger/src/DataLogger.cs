@@ -171,7 +171,7 @@ namespace HMI_DataLogger
             //=============================
 
             // Create the com port connections
-            this._cp210xCon = new CP210xDeviceConnection((Form)this, new Regex(@"cp210x\s.*JalreVel\s\d+\.\d+", RegexOptions.IgnoreCase));
+            this._cp210xCon = new CP210xDeviceConnection(this, new Regex(@"cp210x\s.*JalreVel\s\d+\.\d+", RegexOptions.IgnoreCase));
             this._devicesNeedUpdate = false;
 
             // Working on the serial connection
@@ -283,7 +283,7 @@ namespace HMI_DataLogger
                     {
                         // The item's Name holds the UniqueID, which SelectJALREVELItem uses to look
                         // the device up.
-                        var newJALREVEL = new ToolStripMenuItem(d.ToString(), null, onsel, (string)d.UniqueID);
+                        var newJALREVEL = new ToolStripMenuItem(d.ToString(), null, onsel, d.UniqueID);
                         newJALREVEL.CheckOnClick = true;
                         jalreVelToolStripMenuItem.DropDownItems.Add(newJALREVEL);
 
@@ -514,9 +514,8 @@ namespace HMI_DataLogger
             Key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("Hardware\\DeviceMap\\SerialComm");
             if (Key != null)
             {
-                foreach (String s in Key.GetValueNames())
+                foreach (String valueName in Key.GetValueNames())
                 {
-                    String valueName = s;
                     capturecomport = (String)Key.GetValue(valueName);
 
                     // unused  
@@ -1422,8 +1421,7 @@ namespace HMI_DataLogger
 
                 // This string must equal the condition tested in WaitResult. Otherwise no branch
                 // runs, and the call returns immediately without waiting.
-                string waitCondition = "GetFileNames";
-                WaitResult(waitCondition);
+                WaitResult("GetFileNames");
                                 
                 // The flag is reset to false before the request and set by timer1_Tick only on a
                 // successful file-name download. If it is still false here, the listing failed or
@@ -1630,9 +1628,7 @@ namespace HMI_DataLogger
         private void ClearDeviceCacheToolStripMenuItem_click(object sender, EventArgs e)
         {
             string warningStr = "This option flushes the cache from device history list. Use this option if the Scan for more ERADs menu scans many devices.\r\n\r\nPress OK to clear the device cache, or cancel";
-            DialogResult result1 = SolroVia.MsgBox.Show(warningStr, MessageBoxButtons.OKCancel);
-
-            switch (result1)
+            switch (SolroVia.MsgBox.Show(warningStr, MessageBoxButtons.OKCancel))
             {
                 case DialogResult.OK:
                 string cacheFileName = "DeviceCache.xml";
@@ -1930,8 +1926,7 @@ namespace HMI_DataLogger
         private void tbIPAddr_dblClick(object sender, EventArgs e)
         {
             String portName = tbIPAddr.Text;
-            Boolean ipFormatOk = IsIPv4(portName);
-            if (!ipFormatOk)
+            if (!IsIPv4(portName))
             {
                 SolroVia.MsgBox.Show(portName + " not valid IP Address\r\n", MessageBoxButtons.OK);
                 return;
@@ -1991,8 +1986,7 @@ namespace HMI_DataLogger
             if (e.KeyChar == '\r')
             {
                 String portName = tbIPAddr.Text;
-                Boolean ipFormatOk = IsIPv4(portName);
-                if (!ipFormatOk)
+                if (!IsIPv4(portName))
                 {
                     SolroVia.MsgBox.Show(portName + " not valid IP Address\r\n", MessageBoxButtons.OK);
                     return;
