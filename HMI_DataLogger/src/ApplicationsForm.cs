@@ -48,8 +48,8 @@ namespace HMI_DataLogger
            _retrievalComplete = false;
            _retrievalResult = false;
            _bgDownloader = new BackgroundWorker();
-           _bgDownloader.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_bgWorker_RunWorkerCompleted);
-           _bgDownloader.DoWork += new DoWorkEventHandler(_bgWorker_DoWork);
+           _bgDownloader.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_bgDownloader_RunWorkerCompleted);
+           _bgDownloader.DoWork += new DoWorkEventHandler(_bgDownloader_DoWork);
            _bgUpdater = new BackgroundWorker();
            _bgUpdater.RunWorkerCompleted += new RunWorkerCompletedEventHandler(_bgUpdater_RunWorkerCompleted);
            _bgUpdater.DoWork += new DoWorkEventHandler(_bgUpdater_DoWork);
@@ -75,7 +75,7 @@ namespace HMI_DataLogger
             }
         }
 
-        void _bgWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        void _bgDownloader_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             LoadedAppsLB.Cursor = Cursors.Default;
             if (_retrievalResult)
@@ -98,10 +98,10 @@ namespace HMI_DataLogger
         }
 
         private string _treeViewCulledText;
-        private Object _treeViewItem;
+        private Object _labelEditTreeView;
         void treeLE1_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            if (sender == _treeViewItem)
+            if (sender == _labelEditTreeView)
             {
                 TreeNode editedNode = AppTreeView.SelectedNode;
                 //A null label (Escape or unchanged text) keeps the value that the edit started with
@@ -139,7 +139,7 @@ namespace HMI_DataLogger
             if (pos > 0)
             {
                 pos += 2;
-                _treeViewItem = sender;
+                _labelEditTreeView = sender;
                 _treeViewCulledText = editedNode.Text.Substring(0, pos);
                 editedNode.Text = editedNode.Text.Substring(pos);
                 if (editedNode.ImageIndex == 0 || editedNode.ImageIndex == 1)
@@ -149,14 +149,14 @@ namespace HMI_DataLogger
             }
             else
             {
-                _treeViewItem = null;
+                _labelEditTreeView = null;
                 _treeViewCulledText = "";
             }
         }
 
         void treeLE1_ValidateLabelEdit(object sender, ValidateLabelEditEventArgs e)
         {
-            if (sender == _treeViewItem)
+            if (sender == _labelEditTreeView)
             {
                 TreeNode editedNode = AppTreeView.SelectedNode;
                 switch (editedNode.ImageIndex)
@@ -330,7 +330,7 @@ namespace HMI_DataLogger
                 _needsUpload = false;
         }
 
-        private void _bgWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void _bgDownloader_DoWork(object sender, DoWorkEventArgs e)
         {
             bool result; 
             //Cleanup old temporary stuff
@@ -850,10 +850,9 @@ namespace HMI_DataLogger
                     saveStream = new FileStream(Path.Combine(DestinationFolder, detailFile), FileMode.Create, FileAccess.Write);
                     sw = new StreamWriter(saveStream);
                     StringBuilder sb = new StringBuilder();
-                    StringWriter useraxis = new StringWriter(sb);
-                    app.ToUserDataString(useraxis);
-                    string appstring = app.FileName + "\r\n" + useraxis.ToString();
-                    sw.Write(appstring);
+                    StringWriter userData = new StringWriter(sb);
+                    app.ToUserDataString(userData);
+                    sw.Write(app.FileName + "\r\n" + userData.ToString());
                     _selectedApp.SaveToDisk(_selectedApp.FileName, DestinationFolder);
                     MsgBox.Show("The selected file is exported as:\r\n" +
                         "#1: An App file: " + _selectedApp.FileName +
