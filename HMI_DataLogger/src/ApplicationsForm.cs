@@ -162,11 +162,11 @@ namespace HMI_DataLogger
                 switch (editedNode.ImageIndex)
                 {
                     case 0:
-                        if (e.Label.Length > 100)
+                        if (e.Label.Length > ApplicationFile.MAX_DESCRIPTION_LEN)
                         {
-                            MsgBox.Show("Description must be at most " + 100 +
+                            MsgBox.Show("Description must be at most " + ApplicationFile.MAX_DESCRIPTION_LEN +
                                 " characters long");
-                            e.Label = e.Label.Substring(0, 100);
+                            e.Label = e.Label.Substring(0, ApplicationFile.MAX_DESCRIPTION_LEN);
                             e.Cancel = true;
                         }
                         break;
@@ -332,15 +332,13 @@ namespace HMI_DataLogger
 
         private void _bgDownloader_DoWork(object sender, DoWorkEventArgs e)
         {
-            bool result; 
             //Cleanup old temporary stuff
             string[] files = Directory.GetFiles(_tempDir, "App*.app");
             foreach (string file in files)
                 File.Delete(file);
             //Check if Tool supports Applications
             GUISafe_CheckCanDoApps();
-            result = _retrievalResult;
-            if (result)
+            if (_retrievalResult)
             {
                 //Actually download
                 GUISafe_DownloadApps();
@@ -899,9 +897,8 @@ namespace HMI_DataLogger
             {
                 GetNextAppName(_localDir, ref newFilename);
                 string file = openFileDialog1.FileName; //the complete file name
-                string file1 = file; //the original file location and file name
-                string file2 = System.IO.Path.Combine(_localDir, newFilename); //the destination file location and file name
-                System.IO.File.Copy(file1, file2, true);
+                string destFile = System.IO.Path.Combine(_localDir, newFilename); //the destination file location and file name
+                System.IO.File.Copy(file, destFile, true);
                 PopulateLocalApps();
                 MsgBox.Show("The selected file is imported as: " + newFilename +
                     "\r\n\r\nIt is loaded as the last item in the PC Saved Applications List.", MessageBoxButtons.OK);
