@@ -1896,12 +1896,10 @@ namespace HMI_DataLogger
         {
             if (OKToStart(true))
             {
-                JalreVelScanner e1 = new JalreVelScanner(this._commsStreams);
+                JalreVelScanner scanner = new JalreVelScanner(this._commsStreams);
                 // The scanner is set to use port 4646 and the retriever's serial baud rate.
-                e1.Port = 4646;
-                e1.Baudrate = this.JalreVelDataRetriever.Baudrate;
-
-                IDeviceScanner scanner = e1;
+                scanner.Port = 4646;
+                scanner.Baudrate = this.JalreVelDataRetriever.Baudrate;
 
 
                 // The current device is blanked to an empty serial device while the scan runs. The
