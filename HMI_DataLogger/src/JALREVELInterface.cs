@@ -66,16 +66,16 @@ namespace HMI_DataLogger
         public NormeTecFinder Finder { get; set; }
 
         /// <summary>
-        /// Clamped to 0..100, since CMD_PAUSE is 100.
+        /// Clamped to 0..100.
         /// </summary>
         public int Progress
         {
             get { return _progress; }
             set
             {
-                if (value > CMD_PAUSE)
+                if (value > 100)
                 {
-                    _progress = CMD_PAUSE;
+                    _progress = 100;
                 }
                 else if (value < 0)
                 {
@@ -409,7 +409,7 @@ namespace HMI_DataLogger
 
         private bool DownloadFile(string fileName, uint size, out byte[] data)
         {
-            byte[] rxData = new byte[CMD_PAUSE];
+            byte[] rxData = new byte[100];
             UInt32 offset = 0;
             int dataRead;
             data = new byte[size];
@@ -587,7 +587,7 @@ namespace HMI_DataLogger
 
         private bool GetFileSize(string fileName, out uint size)
         {
-            byte[] rxData = new byte[CMD_PAUSE];
+            byte[] rxData = new byte[100];
 
             int dataRead;
             byte tryCount = 0;
@@ -658,7 +658,7 @@ namespace HMI_DataLogger
 
         private bool GetSerialNum(bool checkDeviceSN)
         {
-            byte[] rxData = new byte[CMD_PAUSE];
+            byte[] rxData = new byte[100];
 
             int dataRead;
             byte tryCount = 0;
@@ -924,9 +924,9 @@ namespace HMI_DataLogger
                 rtcData[2] = Int2BCD(NewDateTime.Second);
                 rtcData[3] = Int2BCD(NewDateTime.Day);
                 rtcData[4] = Int2BCD(NewDateTime.Month);
-                // The device keeps a two-digit year, so 2000 (CMD_ERROR) is subtracted. For
+                // The device keeps a two-digit year, so 2000 is subtracted. For
                 // example, a year ending in 31 is sent as 0x31.
-                rtcData[5] = Int2BCD(NewDateTime.Year - CMD_ERROR);
+                rtcData[5] = Int2BCD(NewDateTime.Year - 2000);
                 // DayOfWeek counts from Sunday = 0.
                 rtcData[6] = Int2BCD((int)NewDateTime.DayOfWeek);
 
@@ -1176,7 +1176,7 @@ namespace HMI_DataLogger
                 Status = "Uploading " + filename + "...";
 
                 txBuf = new byte[128];
-                rxBuf = new byte[CMD_PAUSE];
+                rxBuf = new byte[100];
 
                 Progress = 0;
 
@@ -1315,7 +1315,7 @@ namespace HMI_DataLogger
         private bool GetEasyVersion(ref string version)
         {
             int dataRead;
-            byte[] rxData = new byte[CMD_PAUSE];
+            byte[] rxData = new byte[100];
             bool found = false;
 
             Comms.SendCommand('V', "");
@@ -1403,7 +1403,7 @@ namespace HMI_DataLogger
         {
             byte tryCount;
             int dataRead;
-            byte[] rxData = new byte[CMD_PAUSE];
+            byte[] rxData = new byte[100];
             tryCount = 0;
 
             bool ret = false;
@@ -1481,7 +1481,7 @@ namespace HMI_DataLogger
                 {
                     // Progress is the share of files handled before this one. For example, the
                     // third of 4 files shows 50.
-                    Progress = (i * CMD_PAUSE) / (fileList.Length);
+                    Progress = (i * 100) / (fileList.Length);
                     if (DeleteFile(fileList[i]) == false)
                     {
                         ret = false;
