@@ -209,7 +209,7 @@ namespace HMI_DataLogger
                         }
 
                     }
-                    // Have to assume 2.0 slar te able to handle if it has > 99 bytes
+                    // Have to assume 2.0 units are able to handle if it has > 99 bytes
                     else
                     {
                         // Otherwise the 'L' reply is treated as the name of a file that holds the
@@ -619,12 +619,12 @@ namespace HMI_DataLogger
         /// </summary>
         private bool CheckDeviceSerialNum()
         {
-            bool isPiped = true;
+            bool isMatched = true;
             if (string.Compare(SerialNumber, Device.SerialNum, true) != 0)
             {
                 try
                 {
-                    isPiped = false;
+                    isMatched = false;
                     string snum;
                     string ver;
 
@@ -639,7 +639,7 @@ namespace HMI_DataLogger
                         Finder.Update(Device);
                         Comms.Connect();
 
-                        isPiped = true;
+                        isMatched = true;
                     }
                 }
                 catch
@@ -648,7 +648,7 @@ namespace HMI_DataLogger
                 }
             }
 
-            return isPiped;
+            return isMatched;
         }
 
         private bool GetSerialNum()
@@ -672,14 +672,14 @@ namespace HMI_DataLogger
                 {
                     if (dataRead > 0)
                     {
-                        StringBuilder fileName = new StringBuilder();
+                        StringBuilder serial = new StringBuilder();
 
                         for (int i = 0; i < dataRead; i++)
                         {
-                            fileName.Append((char)rxData[i]);
+                            serial.Append((char)rxData[i]);
                         }
 
-                        SerialNumber = fileName.ToString();
+                        SerialNumber = serial.ToString();
 
                         // A non-empty reply is taken as the serial number. The device check is
                         // skipped when called from GetDeviceDetails, which is already reading
