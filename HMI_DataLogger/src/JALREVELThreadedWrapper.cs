@@ -196,7 +196,7 @@ namespace HMI_DataLogger
             Log log;
             string fileString;
 
-            bool loadData = false;
+            bool skipDescription = false;
 
             Status = "Saving Log Files to database";
             Progress = 0;
@@ -223,7 +223,7 @@ namespace HMI_DataLogger
                     fileString = Logs[i];
                     if (log.PopulateFromLocalData(fileString, applicationList) == false)
                         IntErrors = IntErrors + "Some of the data in " + log.LogFile + " was corrupt\n";
-                    if (log.UpdateDatabase(ref loadData) == false)
+                    if (log.UpdateDatabase(ref skipDescription) == false)
                         IntErrors = IntErrors + "Failed to save " + log.LogFile + " in the database\n";
 
                     // The progress percentage is calculated with integer division. For example,
@@ -245,7 +245,6 @@ namespace HMI_DataLogger
         /// </summary>
         private void GetLogsThreadEntryPoint()
         {
-            ThreadCompletedEventArgs ev;
             bool success = false;
 
             Logs = new StringCollection();
@@ -302,8 +301,7 @@ namespace HMI_DataLogger
                 Status = "Log Files Stored Successfully";
                 Progress = 100;
             }
-            ev = new ThreadCompletedEventArgs(success, Status);
-            RaiseCompletedEvent(ev);
+            RaiseCompletedEvent(new ThreadCompletedEventArgs(success, Status));
         }
 
         public void Start()
@@ -346,10 +344,8 @@ namespace HMI_DataLogger
 
         private void SetRTCThreadEntryPoint()
         {
-            ThreadCompletedEventArgs ev;
             bool success = JALREVEL.UpdateRTC();
-            ev = new ThreadCompletedEventArgs(success, Status);
-            RaiseCompletedEvent(ev);
+            RaiseCompletedEvent(new ThreadCompletedEventArgs(success, Status));
 
         }
 
@@ -399,10 +395,8 @@ namespace HMI_DataLogger
         /// </summary>
         public void GenericThreadEntryPoint()
         {
-            ThreadCompletedEventArgs ev;
             bool success = JALREVEL.Go(DlgToRun, SuccessString, true);
-            ev = new ThreadCompletedEventArgs(success, Status);
-            RaiseCompletedEvent(ev);
+            RaiseCompletedEvent(new ThreadCompletedEventArgs(success, Status));
         }
 
         public void StartDownloadFiles(string filePath, string wildCard)
