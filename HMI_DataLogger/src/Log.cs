@@ -270,11 +270,11 @@ namespace HMI_DataLogger
                 // units 0 and status "U".
                 try
                 {
-                    BoltsAdapter.Insert(bolt.ActualTorque, bolt.ActualAngle, bolt.ActualAngleTorque, (byte)bolt.Units, bolt.Status, logID, setValueID, recordNum, bolt.TimeStamp, bolt.WorkerID, (int)boltNum, bolt.HandleSerialNumber, bolt.PullDuration, bolt.TorqueSource, (int)bolt.MotorTorque, bolt.X2, bolt.X3);
+                    BoltsAdapter.Insert(bolt.ActualTorque, bolt.ActualAngle, bolt.ActualAngleTorque, (byte)bolt.Units, bolt.Status, logID, setValueID, recordNum, bolt.TimeStamp, bolt.WorkerID, boltNum, bolt.HandleSerialNumber, bolt.PullDuration, bolt.TorqueSource, bolt.MotorTorque, bolt.X2, bolt.X3);
                 }
                 catch (Exception)
                 {
-                    BoltsAdapter.Insert(bolt.ActualTorque, bolt.ActualAngle, bolt.ActualAngleTorque, 0, "U", logID, setValueID, recordNum, bolt.TimeStamp, bolt.WorkerID, (int)boltNum, bolt.HandleSerialNumber, bolt.PullDuration, bolt.TorqueSource, (int)bolt.MotorTorque, bolt.X2, bolt.X3);
+                    BoltsAdapter.Insert(bolt.ActualTorque, bolt.ActualAngle, bolt.ActualAngleTorque, 0, "U", logID, setValueID, recordNum, bolt.TimeStamp, bolt.WorkerID, boltNum, bolt.HandleSerialNumber, bolt.PullDuration, bolt.TorqueSource, bolt.MotorTorque, bolt.X2, bolt.X3);
                 }
 
                 return true;
@@ -502,7 +502,7 @@ namespace HMI_DataLogger
                 // "00025"; one wrong width rejects the line.
                 for (int valueIdx = (int)BATCH_FIELDS.UNITS; valueIdx <= (int)BATCH_FIELDS.UNUSED_6; valueIdx++)
                 {
-                    if (values[(int)valueIdx].Length != 5 /* length of all values */)
+                    if (values[valueIdx].Length != 5 /* length of all values */)
                     {
                         result = false;
                     }
@@ -593,7 +593,7 @@ namespace HMI_DataLogger
             for (int i = valueIdx; i < values.Length; i++)
             {
                 String boltLine = values[i];
-                BoltLog bolt = new BoltLog(this.IsBatch);;
+                BoltLog bolt = new BoltLog(this.IsBatch);
 
                 if (bolt.PopulateFromLocalData(boltLine))
                 {
