@@ -127,8 +127,7 @@ namespace HMI_DataLogger
 
 				StringReader sr = new StringReader(streamReader.ReadToEnd());
 			
-				var result = ApplicationFile.FromData(sr, filename);
-				return result;
+				return ApplicationFile.FromData(sr, filename);
 			}
 			finally
 			{
@@ -238,8 +237,7 @@ namespace HMI_DataLogger
 
             for (; i < tnc.Count; i++)
 			{
-				Preset p = Preset.FromTreeNodes(tnc[i]);
-				result.Presets.Add(p);
+				result.Presets.Add(Preset.FromTreeNodes(tnc[i]));
 			}
 
 			return result;
@@ -262,8 +260,7 @@ namespace HMI_DataLogger
 
 			for (; i < tnc.Count; i++)
 			{
-				Preset p = Preset.FromUserTreeNodes(tnc[i]);
-				result.Presets.Add(p);
+				result.Presets.Add(Preset.FromUserTreeNodes(tnc[i]));
 			}
 
 			return result;
@@ -289,8 +286,7 @@ namespace HMI_DataLogger
 
             for (int i = 0; i < Presets.Count; i++)
 			{
-				var p = Presets[i].ToTreeNodes(i + 1);
-				result[n + i] = p;
+				result[n + i] = Presets[i].ToTreeNodes(i + 1);
 			}
 
 			return result;

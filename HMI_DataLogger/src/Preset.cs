@@ -164,7 +164,7 @@ namespace HMI_DataLogger
 
 		public void ToUserDataString(StringWriter output, int i)
 		{
-			output.WriteLine("Preset " + i + " - " + StripDescription(this.DescriptionLine1).ToString().Trim() + " " + StripDescription(this.DescriptionLine2));
+			output.WriteLine("Preset " + i + " - " + StripDescription(this.DescriptionLine1).Trim() + " " + StripDescription(this.DescriptionLine2));
 			output.WriteLine(this.DescriptionLine1);
 			output.WriteLine(this.DescriptionLine2);
 			output.WriteLine(strTorque);
@@ -233,9 +233,7 @@ namespace HMI_DataLogger
 			TreeNode maxTorq = new TreeNode("Max Angle Torque: " + this.MaxAngleTorque.ToString(), 2, 0, new TreeNode[] { });
 			TreeNode boltCt = new TreeNode("Number of Bolts: " + this.BoltCount.ToString(), 2, 0, new TreeNode[] { });
 
-            TreeNode result = new TreeNode("Preset " + idx.ToString() + " - " + DescriptionLine1.TrimEnd() + " " + DescriptionLine2.TrimStart(), 3, 0, new TreeNode[] { dLine1, dLine2, torque, angle, minTorq, maxTorq, boltCt });
-
-			return result;
+            return new TreeNode("Preset " + idx.ToString() + " - " + DescriptionLine1.TrimEnd() + " " + DescriptionLine2.TrimStart(), 3, 0, new TreeNode[] { dLine1, dLine2, torque, angle, minTorq, maxTorq, boltCt });
 		}
 	}
 }
