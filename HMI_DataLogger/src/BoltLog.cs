@@ -109,7 +109,7 @@ namespace HMI_DataLogger
         {
             int temp = 0;
             int position;
-            string ppg;
+            string tenths;
             bool resultPP = false;
 
             if (String.Compare(element, 0, dataID, 0, dataID.Length, true) == 0)
@@ -132,11 +132,11 @@ namespace HMI_DataLogger
                                 // The value is stored in tenths. A parsed 123 becomes "12.3". A
                                 // single digit such as 5 becomes ".5", and a negative number keeps
                                 // its sign, so -7 becomes "-.7".
-                                bool resPP = Int32.TryParse(element.Substring(position), out temp);
-                                if (resPP)
+                                bool parsed = Int32.TryParse(element.Substring(position), out temp);
+                                if (parsed)
                                 {
-                                    ppg = temp.ToString();
-                                    PullDuration = ppg.Substring(0, ppg.Length-1) + "." + ppg.Substring(ppg.Length-1, 1);
+                                    tenths = temp.ToString();
+                                    PullDuration = tenths.Substring(0, tenths.Length-1) + "." + tenths.Substring(tenths.Length-1, 1);
                                 }
                                 else
                                 {
