@@ -2028,10 +2028,10 @@ namespace HMI_DataLogger
 
             // Check each octet.
             int o;
-            foreach (String octect in splitValues)
+            foreach (String octet in splitValues)
             {
-                if (int.TryParse(octect, out o) &&
-                    (o.ToString().Length.Equals(octect.Length) && ((o >= 0) && (o <= 255))))
+                if (int.TryParse(octet, out o) &&
+                    (o.ToString().Length.Equals(octet.Length) && ((o >= 0) && (o <= 255))))
                     continue;
                 return false;
             }
